@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Anchor : MonoBehaviour
+{
+    //Anchor类型
+    public AnchorType anchorType;
+}
