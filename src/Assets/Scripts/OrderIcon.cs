@@ -68,7 +68,7 @@ public class OrderIcon : MonoBehaviour {
 				cookMaterialCount.Add (1);
 			}
 		}
-		for (int i = 0; i < 4; i++) 
+		for (int i = 0; i < 6; i++) 
 		{
 			if (i < cookMaterialCount.Count && DataManager.GetMaterialCount ((int)cookMaterialList [i]) < cookMaterialCount [i])
 				result = false;

@@ -21,6 +21,13 @@ public class PanelManager : MonoBehaviour {
 		temp.transform.localScale = Vector3.zero;
 	}
 
+	//load the more games list and the big ad once at start
+	void Start()
+	{
+		StartCoroutine (transform.FindChild (PanelType.MoreGame.ToString ()).GetComponent<PanelMoreGame> ().LoadText ());
+		StartCoroutine (transform.FindChild (PanelType.Download.ToString ()).GetComponent<PanelDownload> ().LoadUrl ());
+	}
+
 	public bool  canEnterPanel = true;
 	public void EnterPanel(PanelType panelType)
 	{
@@ -187,7 +194,7 @@ public class PanelManager : MonoBehaviour {
                 	ExitPanel();
                 }
             }
-            else if(SceneManager.instance.nowScene == SceneType.MainMenu)
+            else if(SceneManager.instance.nowScene == SceneType.Main)
 			{
 				AudioManager.instance.PlaySound(SoundName.ButtonClick);
 				EnterPanel(PanelType.Pause);

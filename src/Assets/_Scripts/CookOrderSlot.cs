@@ -61,7 +61,7 @@ public class CookOrderSlot : MonoBehaviour
                 materialCount.Add(1);
             }
         }
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 6; i++)
         {
             if (i < materialCount.Count)
             {

@@ -22,15 +22,15 @@ public class EncryptData : MonoBehaviour
             else
                 levelName = "Level" + levelName;
             //Read----
-            FileStream readFS = new FileStream(@"E:/android/work20150526/108StoneAgeSolitaire/Map/" + levelName + ".xml", FileMode.Open, FileAccess.Read);
+            FileStream readFS = new FileStream(@"Map/" + levelName + ".xml", FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(readFS);
             string xmlResult = sr.ReadToEnd();
             XmlDocument xmlSanggoMap = new XmlDocument();
 
             //將地圖文件加密后寫入
-            FileStream writeFS = new FileStream(@"E:/android/work20150526/108StoneAgeSolitaire/Assets/Resources/Map/" + levelName + ".txt", FileMode.Create, FileAccess.Write);
+            FileStream writeFS = new FileStream(@"Assets/Resources/Map/" + levelName + ".txt", FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(writeFS);
-            string result = EncryptString(xmlResult, "CHANGEME");
+            string result = EncryptString(xmlResult, "wwk45486");
             sw.Write(result);
             sw.Close();
             writeFS.Close();

@@ -102,7 +102,8 @@ public class PanelSpin : PanelBase
                         }
                         Bonus(index);
                     });
-                PlayerPrefs.SetInt("FreeSpin", 1);
+                PlayerPrefs.SetInt("CanSpin", 0);
+                PlayerPrefs.SetInt("SpinSecond", 0);
             }
             else
             {

@@ -50,7 +50,7 @@ public class FeedController : MonoBehaviour
 		ShowFoodMenu ();
 
 		for (int i = 0; i < 7; i++) {
-			for (int c = 0; c < DataManager.GetAniCount (i); c++) {
+			for (int c = animalList [i] == null ? 0 : animalList [i].Count; c < DataManager.GetAniCount (i); c++) {
 				AddAnimal (i, c + 1);
 			}
 		}
@@ -76,6 +76,7 @@ public class FeedController : MonoBehaviour
 		if (DataManager.GetAnimalAllCount () + bonus.Count <= DataManager.GetFarmCapacity ()) {
 			for (int i = 0; i < bonus.Count; i++) {
 				DataManager.ChangeAniCount (bonus [i] - 1, 1);
+				AddAnimal (bonus [i] - 1, DataManager.GetAniCount (bonus [i] - 1));
 			}
 			bonus.Clear ();
 		} else {
@@ -201,7 +202,7 @@ public class FeedController : MonoBehaviour
 		Animal animalTarget = null;
 		if (animalList [foodType] != null) {
 			for (int i = 0; i < animalList [foodType].Count; i++) {
-				if (animalList [foodType] [i].GetComponent<Animal> ().GetAnimalStatus () == AnimalStatus.Normal) {
+				if (animalList [foodType] [i].GetComponent<Animal> ().GetAnimalStatus () == AnimalStatus.Hungry) {
 					can = true;
 					animalTarget = animalList [foodType] [i].GetComponent<Animal> ();
 				}

@@ -155,6 +155,7 @@ public class PanelContinue : PanelBase
     public void Use()
     {
         base.OnExit();
+        PanelManager.instance.panelStack.Clear();
         GameManager.instance.StartCoroutine(UseTool());
     }
 

@@ -108,7 +108,7 @@ public class PanelCooking : PanelBase
     public void ShowCookingButtonStatus()
     {
         bool canCook = true;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 6; i++)
         {
             if (i < materialCount.Count)
             {

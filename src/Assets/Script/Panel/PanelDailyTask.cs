@@ -84,9 +84,9 @@ public class PanelDailyTask : PanelBase
         AudioManager.instance.PlaySound(SoundName.GoldCollcet);
         DataManager.ChangeGoldCount(DataManager.taskBonus);
         PanelGoldGet.goldValue = DataManager.taskBonus;
-        PanelManager.instance.EnterPanel(PanelType.GoldGet);
         PlayerPrefs.SetInt("DailyTaskBonus" + index, 1);
         ShowTask();
+        PanelManager.instance.EnterPanel(PanelType.GoldGet);
         SystemPorting.SendStatisticsToAndroid("daily_task_collect"+(index+1).ToString()+"_taped");
     }
 

@@ -58,7 +58,7 @@ public class PanelBonusGet : PanelBase
         {
             if (DataManager.cookOrder.ContainsKey(i) && DataManager.GetStageStatus(i) == false)
             {
-                if (DataManager.cookOrder[i] == (CookMenuType)toolIndex && !DataManager.GetOrderStatus(i))
+                if (bonusType == BonusType.Food && DataManager.cookOrder[i] == (CookMenuType)toolIndex && !DataManager.GetOrderStatus(i))
                 {
                     getCookBonus = true;
                     orderIndex = i;

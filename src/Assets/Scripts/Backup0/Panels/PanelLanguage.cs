@@ -15,6 +15,7 @@ public class PanelLanguage: PanelBase
 	{
 		SystemPorting.OpenMid(true);
 		ShowLanguage();
+		languageIndex = System.Array.FindIndex(mark, m => m.activeSelf);
 		base.OnEnter ();
 	}
 

@@ -1,0 +1,109 @@
+// The shared fixture: one scene a process (DataManager.Awake runs once), and each test put back to a first run
+// through the game's own calls. Every test class calls SceneFixture.Reset() in its constructor.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class SceneFixture
+{
+    static bool built;
+    static readonly AdServer adServer = new AdServer();
+
+    // Every request of the test process goes to the ad-server stand-in (the proxy is read once, at the first request).
+    [ModuleInitializer]
+    internal static void UseAdServer()
+    {
+        HttpClient.DefaultProxy = new WebProxy(adServer.url);
+    }
+
+    // No save data, the Level scene shown, no panel open.
+    public static void Reset()
+    {
+        if (!built)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir + "/"); // the big ad's image is saved at path + name
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "PlayerPrefs.txt"));
+            Scene.Build();
+            built = true;
+        }
+        PlayerPrefs.DeleteAll();
+        DataManager.DataInitialize();
+        DataManager.stage = 1;
+        DataManager.isEndGame = false;
+        LevelButtonManager.isEnterNext = LevelButtonManager.isRetry = LevelButtonManager.isSale = LevelButtonManager.isRate = false;
+        PanelManager.canExitPanel = true;
+        // what the game keeps across plays: the map visits, the boxes' animals, the boosters marked
+        LevelButtonManager.enterLevelSceneCount = 0;
+        FeedController.bonus.Clear();
+        PanelLevel.isUseLevelTool[0] = PanelLevel.isUseLevelTool[1] = PanelLevel.isUseLevelTool[2] = false;
+        Run(1);
+        Load(SceneType.Main);
+        // panels left open outside PanelManager's stack (e.g. by a pending coroutine)
+        foreach (PanelBase p in Scene.canvas.GetComponentsInChildren<PanelBase>()) p.gameObject.SetActive(false);
+        Load(SceneType.Level);
+    }
+
+    // The game's scene switch from the scene shown, and a moment for it.
+    public static void Load(SceneType scene)
+    {
+        SceneManager.instance.LoadScene(Shown, scene);
+        Run(1);
+    }
+
+    public static void Run(float seconds)
+    {
+        Host.Run(seconds);
+    }
+
+    // A tap where the object stands on the screen, through the engine's input.
+    public static void Tap(GameObject go)
+    {
+        Input.Press(Camera.main.WorldToScreenPoint(go.transform.position));
+        Host.Frame(1f / 30);
+    }
+
+    public static void Click(Button button)
+    {
+        button.onClick.Invoke();
+        Host.Frame(1f / 30);
+    }
+
+    // The button the scene wires to a component's public handler, clicked.
+    public static void Click(Component c, string handler)
+    {
+        Click(Scene.Button(c, handler));
+    }
+
+    // The scene shown, by its active root.
+    public static SceneType Shown
+    {
+        get
+        {
+            return Scene.play.activeSelf ? SceneType.Play : Scene.feed.activeSelf ? SceneType.Feed : Scene.cook.activeSelf ? SceneType.Cook
+                : Scene.main.activeSelf ? SceneType.Main : SceneType.Level;
+        }
+    }
+
+    // The panel on top: the last active one of the canvas (EnterPanel puts it last).
+    public static PanelBase OpenPanel
+    {
+        get
+        {
+            PanelBase open = null;
+            for (int i = 0; i < Scene.canvas.transform.childCount; i++)
+            {
+                PanelBase p = Scene.canvas.transform.GetChild(i).GetComponent<PanelBase>();
+                if (p != null && p.gameObject.activeSelf) open = p;
+            }
+            return open;
+        }
+    }
+}

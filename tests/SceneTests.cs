@@ -1,0 +1,198 @@
+// Jobs 2-4 of notes/jobs.md: scenes, panels, the level map.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SceneTests
+{
+    public SceneTests() { SceneFixture.Reset(); }
+
+    static bool Shown(GameObject root) { return root.activeSelf && root.GetComponent<Canvas>().sortingOrder == 1; }
+
+    static LevelButton MapButton(int level)
+    {
+        return Scene.map.GetComponentsInChildren<LevelButton>(true).First(b => b.numImage.text == level.ToString());
+    }
+
+    static void ReloadMap()
+    {
+        SceneFixture.Load(SceneType.Main);
+        SceneFixture.Load(SceneType.Level);
+    }
+
+    // Job 2: the scenes' buttons switch roots and canvases and close the panels; the rate panel after the first
+    // return from the farm only.
+    [Fact]
+    public void ScenesSwitchRootsCanvasesAndPanels()
+    {
+        PanelManager.instance.EnterPanel(PanelType.Pause);
+        SceneFixture.Run(1);
+        SceneFixture.Click(Scene.level.GetComponentInChildren<CookIcon>(), "EnterCookScene");
+        SceneFixture.Run(1);
+        Assert.True(Shown(Scene.cook));
+        Assert.False(Scene.level.activeSelf);
+        Assert.Equal(-3, Scene.level.GetComponent<Canvas>().sortingOrder);
+        Assert.Null(SceneFixture.OpenPanel);
+
+        SceneFixture.Click(Scene.cook.GetComponentInChildren<BackLevel>(), "BackToLevelScene");
+        SceneFixture.Run(1);
+        Assert.True(Shown(Scene.level));
+        Assert.False(Scene.cook.activeSelf);
+        Assert.Null(SceneFixture.OpenPanel);
+
+        for (int i = 0; i < 2; i++)
+        {
+            SceneFixture.Click(Scene.level.GetComponentInChildren<FeedIcon>(), "EnterFeedScene");
+            SceneFixture.Run(1);
+            Assert.True(Shown(Scene.feed));
+            SceneFixture.Click(Scene.feed.GetComponentInChildren<BackLevel>(), "BackToLevelScene");
+            SceneFixture.Run(1);
+            Assert.True(Shown(Scene.level));
+            Assert.Equal(i == 0 ? "Rate" : null, SceneFixture.OpenPanel?.name);
+            PanelManager.instance.ExitPanel();
+            SceneFixture.Run(1);
+        }
+
+        SceneFixture.Click(Scene.Panel<PanelPause>(PanelType.Pause), "MainMenu");
+        SceneFixture.Run(1);
+        Assert.True(Shown(Scene.main));
+        Assert.False(Scene.level.activeSelf);
+    }
+
+    [Fact]
+    public void PlayIsInitializedOnEntryAndResetOnLeaving()
+    {
+        SceneFixture.Load(SceneType.Play);
+        SceneFixture.Run(3);
+        Assert.True(Shown(Scene.play));
+        Assert.NotEmpty(GameManager.instance.tableCardList);
+        Assert.Equal(GameManager.instance.targetScore.ToString(), GameUIManager.instance.scoreTarget.targetScoreText.text);
+
+        SceneFixture.Load(SceneType.Level);
+        Assert.False(Scene.play.activeSelf);
+        Assert.Equal(0, GameManager.instance.currentScore);
+    }
+
+    // Job 3: panels entered by type and by name stack up, the one below paused and resumed.
+    [Fact]
+    public void PanelsStackPausedAndResumed()
+    {
+        PanelBase pause = Scene.Panel<PanelPause>(PanelType.Pause);
+        PanelManager.instance.EnterPanel(PanelType.Pause);
+        SceneFixture.Run(1);
+        PanelManager.instance.EnterPanel("Help");
+        SceneFixture.Run(1);
+        Assert.IsType<PanelHelp>(SceneFixture.OpenPanel);
+        Assert.False(pause.gameObject.activeSelf);
+
+        PanelManager.instance.ExitPanel();
+        SceneFixture.Run(1);
+        Assert.Same(pause, SceneFixture.OpenPanel);
+        PanelManager.instance.ExitPanel();
+        SceneFixture.Run(1);
+        Assert.Null(SceneFixture.OpenPanel);
+    }
+
+    [Fact]
+    public void APanelEnteredWithinHalfASecondOfAnotherIsIgnored()
+    {
+        PanelManager.instance.EnterPanel(PanelType.Pause);
+        PanelManager.instance.EnterPanel(PanelType.Help);
+        SceneFixture.Run(1);
+        Assert.IsType<PanelPause>(SceneFixture.OpenPanel);
+    }
+
+    [Fact]
+    public void EscapeOpensPauseAndClosesTheTopPanelButTheRatePanel()
+    {
+        Input.PressKey(KeyCode.Escape);
+        SceneFixture.Run(1);
+        Assert.IsType<PanelPause>(SceneFixture.OpenPanel);
+        Input.PressKey(KeyCode.Escape);
+        SceneFixture.Run(1);
+        Assert.Null(SceneFixture.OpenPanel);
+
+        PanelManager.instance.EnterPanel(PanelType.Rate);
+        SceneFixture.Run(1);
+        Input.PressKey(KeyCode.Escape);
+        SceneFixture.Run(1);
+        Assert.IsType<PanelRate>(SceneFixture.OpenPanel);
+    }
+
+    [Fact]
+    public void TouchOnTheTableIsOffWhileAPanelIsOpen()
+    {
+        SceneFixture.Load(SceneType.Play);
+        SceneFixture.Run(3);
+        PanelManager.instance.EnterPanel(PanelType.Pause);
+        SceneFixture.Run(1);
+        Assert.False(GameManager.instance.canTouch);
+        PanelManager.instance.ExitPanel();
+        SceneFixture.Run(1);
+        Assert.True(GameManager.instance.canTouch);
+    }
+
+    // Job 4: the map's buttons show open, locked, hard and stars; a tap opens the level or hard-level panel.
+    [Fact]
+    public void MapButtonsShowTheirStatusAndOpenTheirPanel()
+    {
+        DataManager.SetStageStatus(16, false);
+        DataManager.SetStageStars(1, 2);
+        ReloadMap();
+        LevelButton open = MapButton(1), locked = MapButton(2), hard = MapButton(16);
+        Assert.Same(open.buttonSprite[1], open.buttonImage.sprite);
+        Assert.Equal(new[] { true, true, false }, open.star.Select(s => s.activeSelf));
+        Assert.Same(locked.buttonSprite[0], locked.buttonImage.sprite);
+        Assert.False(locked.numImage.gameObject.activeSelf);
+        Assert.Same(hard.buttonSprite[3], hard.buttonImage.sprite);
+
+        SceneFixture.Click(locked.GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Null(SceneFixture.OpenPanel);
+        SceneFixture.Click(hard.GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
+        Assert.Equal(16, DataManager.stage);
+        PanelManager.instance.ExitPanel();
+        SceneFixture.Run(1);
+        SceneFixture.Click(open.GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Equal("Level", SceneFixture.OpenPanel.name);
+        Assert.Equal(1, DataManager.stage);
+    }
+
+    // Back on the map after a pass the next level's panel opens; after a retry the same level's.
+    [Fact]
+    public void NextAfterAPassOrARetryOpensTheLevelPanel()
+    {
+        DataManager.SetStageStatus(4, false);
+        DataManager.stage = 3;
+        LevelButtonManager.isEnterNext = true;
+        ReloadMap();
+        SceneFixture.Run(2);
+        Assert.Equal(4, DataManager.stage);
+        Assert.Equal("Level", SceneFixture.OpenPanel.name);
+
+        PanelManager.instance.ExitPanel();
+        DataManager.stage = 16;
+        LevelButtonManager.isRetry = true;
+        ReloadMap();
+        Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
+        Assert.Equal(16, DataManager.stage);
+    }
+
+    // A box on the map opens the box bonus once the level after it is open, until it was opened.
+    [Fact]
+    public void ABoxOpensTheBoxBonusUntilOpened()
+    {
+        DataManager.SetStageStatus(11, false);
+        ReloadMap();
+        Assert.IsType<PanelBoxBonus>(SceneFixture.OpenPanel);
+
+        PanelManager.instance.ExitPanel();
+        PlayerPrefs.SetInt("Box10", 1);
+        ReloadMap();
+        Assert.Null(SceneFixture.OpenPanel);
+    }
+}
