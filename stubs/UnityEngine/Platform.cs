@@ -86,7 +86,7 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
-        public static void Save()
+        static void Save()
         {
             var lines = new List<string>();
             foreach (var p in Prefs)

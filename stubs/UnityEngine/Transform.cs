@@ -15,7 +15,6 @@ namespace UnityEngine
         Vector3 localSc = Vector3.one;
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localSc; } set { localSc = value; } }
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
         public Vector3 position
