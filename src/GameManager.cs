@@ -507,11 +507,12 @@ public class GameManager : MonoBehaviour
             return true;
         }
         GameObject[] used = usedCardList.ToArray();
+        Card current = Current();
         Card other = saveCard != null ? saveCard : used.Length > 1 ? used[1].GetComponent<Card>() : null;
         for (int i = 0; i < tableCardList.Count; i++)
         {
             Card card = tableCardList[i].GetComponent<Card>();
-            if (CanPick(card, Current()) || other != null && CanPick(card, other))
+            if (CanPick(card, current) || other != null && CanPick(card, other))
             {
                 return true;
             }

@@ -20,8 +20,7 @@ public class EconomyTests
 
     static T Enter<T>(PanelType type) where T : PanelBase
     {
-        PanelManager.instance.EnterPanel(type);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(type);
         return Scene.Panel<T>(type);
     }
 
@@ -76,8 +75,7 @@ public class EconomyTests
         DataManager.ChangeStrengthCount(-1);
         SceneFixture.Click(shop, "Buy");
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         DataManager.ChangeGoldCount(500);
         SceneFixture.Click(shop, "Buy");
         Assert.Equal(5, DataManager.GetStrengthCount());
@@ -145,8 +143,7 @@ public class EconomyTests
         SceneFixture.Click(Scene.Panel<PanelSaleBonus>(PanelType.SaleBonus), "Exit");
         Assert.Equal(DataManager.goldShopValue[6], DataManager.GetGoldCount());
         Assert.Equal(2, DataManager.GetToolCount(0));
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         PlayerPrefs.SetInt("IsBigGiftBought", 3);
         PanelGoldShop shop = Enter<PanelGoldShop>(PanelType.GoldShop);
@@ -227,7 +224,7 @@ public class EconomyTests
     {
         SceneFixture.Load(SceneType.Play);
         SceneFixture.Run(3);
-        int hand = int.Parse(GameUIManager.instance.handCardCount.handCount.text);
+        int hand = SceneFixture.HandCount;
         DataManager.SetToolStatus(1, false);
         PanelContinue offer = Enter<PanelContinue>(PanelType.Continue);
         SceneFixture.Click(offer, "Spin");
@@ -242,8 +239,7 @@ public class EconomyTests
         SceneFixture.Click(spin, "Spin");
         SceneFixture.Click(spin, "Spin");
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         DataManager.ChangeGoldCount(DataManager.spinPrice);
         SceneFixture.Click(spin, "Spin");
         SceneFixture.Run(6.5f);
@@ -361,8 +357,7 @@ public class EconomyTests
         {
             Enter<PanelGift>(PanelType.Gift);
             Assert.Equal(1, ADManager.instance.transform.childCount);
-            PanelManager.instance.ExitPanel();
-            SceneFixture.Run(1);
+            SceneFixture.Exit();
             Assert.Equal(0, ADManager.instance.transform.childCount);
         }
         finally

@@ -136,8 +136,7 @@ public class FarmTests : IDisposable
         SceneFixture.Run(1);
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
         Assert.Equal(0, DataManager.GetAniCount(0));
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         DataManager.ChangeGoldCount(2 * FeedController.animalPriceValue[0]);
         SceneFixture.Click(Scene.Panel<PanelAnimal>(PanelType.Animal), "Buy");
@@ -147,8 +146,7 @@ public class FarmTests : IDisposable
         Assert.IsType<PanelFarmCapacity>(SceneFixture.OpenPanel);
         Assert.Equal(1, DataManager.GetAniCount(0));
         PanelManager.instance.ExitPanel();
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         farm.BuyFood(0); // the chicken is not hungry: nothing
         Assert.Equal(0, PlayerPrefs.GetInt("FeedFish"));
@@ -183,8 +181,7 @@ public class FarmTests : IDisposable
         SceneFixture.Click(panel, "Expand");
         SceneFixture.Run(1);
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         DataManager.ChangeGoldCount(40);
         SceneFixture.Click(panel, "Expand");
         Assert.Equal(3, DataManager.GetFarmCapacity());
@@ -197,8 +194,7 @@ public class FarmTests : IDisposable
         FeedIcon icon = Scene.level.GetComponentInChildren<FeedIcon>();
         Assert.False(icon.GetComponent<Image>().enabled || icon.GetComponent<Button>().enabled);
         DataManager.SetStageStatus(8, false);
-        SceneFixture.Load(SceneType.Main);
-        SceneFixture.Load(SceneType.Level);
+        SceneFixture.ReloadMap();
         Assert.True(icon.GetComponent<Image>().enabled && icon.GetComponent<Button>().enabled);
     }
 
@@ -282,8 +278,7 @@ public class FarmTests : IDisposable
         SceneFixture.Click(unlock, "UnLock");
         Assert.True(DataManager.GetFoodStatus(1));
         Assert.Equal(0, DataManager.GetGoldCount());
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         DataManager.SetStageStatus(24, false);
         Materials(4);
@@ -318,8 +313,7 @@ public class FarmTests : IDisposable
         SceneFixture.Run(3);
         Assert.IsType<PanelMaterialShop>(SceneFixture.OpenPanel);
         PanelManager.instance.ExitPanel();
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         DataManager.SetFoodStatus(1, true);
         Cook(1).FaskCook();
         SceneFixture.Run(4);
@@ -356,8 +350,7 @@ public class FarmTests : IDisposable
         DataManager.SetOrderStatus(1, true);
         Materials(4);
         DataManager.ChangeMaterialCount((int)CookMaterial.M03_Almond, -1);
-        SceneFixture.Load(SceneType.Main);
-        SceneFixture.Load(SceneType.Level);
+        SceneFixture.ReloadMap();
         OrderIcon icon = Scene.level.GetComponentInChildren<OrderIcon>();
         Assert.Equal("2", icon.countText.text);
 
@@ -405,12 +398,9 @@ public class FarmTests : IDisposable
     [Fact]
     public void MaterialsCollectedInPlayAreKeptAfterAPass()
     {
-        foreach (string tip in new[] { "PlayTip", "ComboTip", "BlueTip", "SaveAreaTip" }) PlayerPrefs.SetInt(tip, 1);
         for (int t = 0; t < 3; t++) DataManager.SetToolStatus(t, false); // no unlock panel on the table
-        DataManager.stage = Enumerable.Range(1, 20).First(s => EncryptData.DecryptString(
-            ((TextAsset)Resources.Load("Map/Level" + s.ToString("D3"))).text, "wwk45486").Contains("material="));
-        SceneFixture.Load(SceneType.Play);
-        SceneFixture.Run(2);
+        SceneFixture.Play(Enumerable.Range(1, 20).First(s => EncryptData.DecryptString(
+            ((TextAsset)Resources.Load("Map/Level" + s.ToString("D3"))).text, "wwk45486").Contains("material=")));
         GameManager game = GameManager.instance;
         for (int moves = 0; moves < 100 && game.tableCardList.Count > 0 && !game.isGameOver; moves++)
         {

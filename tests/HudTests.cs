@@ -12,15 +12,6 @@ public class HudTests
     static GameManager Game { get { return GameManager.instance; } }
     static GameUIManager Hud { get { return GameUIManager.instance; } }
 
-    // The level of a stage entered, its one-time tips already seen.
-    static void Play(int stage)
-    {
-        foreach (string tip in new[] { "PlayTip", "ComboTip", "BlueTip", "SaveAreaTip" }) PlayerPrefs.SetInt(tip, 1);
-        DataManager.stage = stage;
-        SceneFixture.Load(SceneType.Play);
-        SceneFixture.Run(3);
-    }
-
     // Taps the table's cards in turn until one goes onto the used pile: that card.
     static GameObject Pick()
     {
@@ -37,12 +28,6 @@ public class HudTests
         return null;
     }
 
-    static void Draw()
-    {
-        Input.Press(Camera.main.WorldToScreenPoint(Game.handPos));
-        SceneFixture.Run(0.5f);
-    }
-
     static void UnDo()
     {
         SceneFixture.Click(Hud.unDoButton, "UnDo");
@@ -55,8 +40,6 @@ public class HudTests
         return Scene.canvas.transform.Find("toolUnLockPrefab(Clone)").GetComponent<Image>().sprite;
     }
 
-    static int HandCount { get { return int.Parse(Hud.handCardCount.handCount.text); } }
-
     // Job 7: each tool spent and doing its work; with none left the small shop sells it, the big one too.
     [Fact]
     public void AToolTappedIsSpentAndDoesItsWorkElseTheShopSellsIt()
@@ -66,7 +49,7 @@ public class HudTests
             DataManager.SetToolStatus(i, false);
             DataManager.ChangeToolCount(i, 1);
         }
-        Play(2);
+        SceneFixture.Play(2);
         UI_ToolInPlay tools = Hud.toolInPlay;
         Assert.Equal("1", tools.countText[0].text);
 
@@ -79,10 +62,10 @@ public class HudTests
         Card current = Game.usedCardList.Peek().GetComponent<Card>();
         Assert.Same(current.valueSpriteA[26], current.transform.Find("top").GetComponent<SpriteRenderer>().sprite);
 
-        int hand = HandCount;
+        int hand = SceneFixture.HandCount;
         tools.UseTool(2);
         SceneFixture.Run(2);
-        Assert.Equal(hand + 5, HandCount);
+        Assert.Equal(hand + 5, SceneFixture.HandCount);
 
         tools.UseTool(1);
         SceneFixture.Run(2);
@@ -106,8 +89,7 @@ public class HudTests
         Assert.False(tools.toolAdd[0].activeSelf);
 
         PanelToolShop.toolIndex = 1;
-        PanelManager.instance.EnterPanel(PanelType.ToolShop);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.ToolShop);
         Scene.Panel<PanelToolShop>(PanelType.ToolShop).buyButton.onClick.Invoke();
         SceneFixture.Run(2);
         Assert.Equal("1", tools.countText[1].text);
@@ -122,7 +104,7 @@ public class HudTests
         Assert.Null(SceneFixture.OpenPanel);
         for (int i = 0; i < 3; i++)
         {
-            Play(DataManager.toolUnlockLevel[i]);
+            SceneFixture.Play(DataManager.toolUnlockLevel[i]);
             Assert.Equal("ToolUnLock", SceneFixture.OpenPanel.name);
             Assert.Equal(i, PanelToolUnLock.toolIndex);
             SceneFixture.Click(SceneFixture.OpenPanel, "Cliam");
@@ -130,7 +112,6 @@ public class HudTests
             SceneFixture.Run(2);
             Assert.False(Hud.toolInPlay.toolLock[i].activeSelf);
             Assert.Equal("1", Hud.toolInPlay.countText[i].text);
-            SceneFixture.Load(SceneType.Level);
         }
     }
 
@@ -138,7 +119,7 @@ public class HudTests
     [Fact]
     public void APickIsUndoneForTheCountThenGoldElseTheGoldShop()
     {
-        Play(2);
+        SceneFixture.Play(2);
         UI_UnDoButton unDo = Hud.unDoButton;
         Dictionary<GameObject, Vector3> slots = Game.tableCardList.ToDictionary(c => c, c => c.transform.position);
         Assert.Equal("2", unDo.countText.text);
@@ -151,8 +132,7 @@ public class HudTests
             {
                 Assert.Equal("GoldShop", SceneFixture.OpenPanel.name);
                 Assert.Same(card, Game.usedCardList.Peek());
-                PanelManager.instance.ExitPanel();
-                SceneFixture.Run(1);
+                SceneFixture.Exit();
                 DataManager.ChangeGoldCount(10);
                 UnDo();
             }
@@ -170,15 +150,15 @@ public class HudTests
     [Fact]
     public void ACardIsSavedAndSwappedBack()
     {
-        Play(2);
-        Draw();
+        SceneFixture.Play(2);
+        SceneFixture.Draw();
         GameObject saved = Game.usedCardList.Peek();
         SceneFixture.Tap(saved);
         SceneFixture.Run(1);
         Assert.Equal(Game.savePos, saved.transform.position);
         Assert.NotSame(saved, Game.usedCardList.Peek());
 
-        Draw();
+        SceneFixture.Draw();
         GameObject drawn = Game.usedCardList.Peek();
         SceneFixture.Tap(saved);
         SceneFixture.Run(1);
@@ -190,12 +170,12 @@ public class HudTests
     [Fact]
     public void TheHudShowsScoreTargetStarsHandCountAndCombo()
     {
-        Play(2);
+        SceneFixture.Play(2);
         Assert.Equal("2", Hud.level.levelText.text);
         Assert.Equal(Game.targetScore.ToString(), Hud.scoreTarget.targetScoreText.text);
-        int hand = HandCount;
-        Draw();
-        Assert.Equal(hand - 1, HandCount);
+        int hand = SceneFixture.HandCount;
+        SceneFixture.Draw();
+        Assert.Equal(hand - 1, SceneFixture.HandCount);
 
         Assert.NotNull(Pick());
         Assert.NotNull(Pick());

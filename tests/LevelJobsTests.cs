@@ -13,14 +13,7 @@ public class LevelJobsTests
     static GameManager Game { get { return GameManager.instance; } }
     static PanelLevel LevelPanel { get { return Scene.Panel<PanelLevel>(PanelType.Level); } }
     static PanelPause Pause { get { return Scene.Panel<PanelPause>(PanelType.Pause); } }
-    static int HandCount { get { return int.Parse(GameUIManager.instance.handCardCount.handCount.text); } }
     static bool Ended { get { return Scene.Panel<PanelPass>(PanelType.Pass).gameObject.activeSelf || Scene.Panel<PanelContinue>(PanelType.Continue).gameObject.activeSelf; } }
-
-    static void Enter(PanelType type)
-    {
-        PanelManager.instance.EnterPanel(type);
-        SceneFixture.Run(1);
-    }
 
     static void Click(Component c, string handler)
     {
@@ -38,9 +31,9 @@ public class LevelJobsTests
     // The level of a stage entered from its panel, its one-time tips already seen.
     static void Play(int stage)
     {
-        foreach (string tip in new[] { "PlayTip", "ComboTip", "BlueTip", "SaveAreaTip" }) PlayerPrefs.SetInt(tip, 1);
+        SceneFixture.SeeTips();
         DataManager.stage = stage;
-        Enter(PanelType.Level);
+        SceneFixture.Enter(PanelType.Level);
         Click(LevelPanel, "Play");
         SceneFixture.Run(2);
     }
@@ -78,7 +71,7 @@ public class LevelJobsTests
         foreach (GameObject card in Game.tableCardList) card.GetComponent<Card>().SetValue(6);
         foreach (BoxCollider card in Game.allCardList)
             if (card.gameObject.activeSelf && !Game.tableCardList.Contains(card.gameObject)) card.GetComponent<Card>().SetValue(0);
-        for (int i = 0; i < 40 && HandCount > 0; i++) Tap(Game.handPos);
+        for (int i = 0; i < 40 && SceneFixture.HandCount > 0; i++) SceneFixture.Draw();
         SceneFixture.Run(1);
     }
 
@@ -151,15 +144,13 @@ public class LevelJobsTests
         SceneFixture.Run(1);
         Assert.IsType<PanelToolShop>(SceneFixture.OpenPanel);
         Assert.Equal(4, PanelToolShop.toolIndex);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         DataManager.ChangeStrengthCount(-5);
         Click(panel, "Play");
         Assert.IsType<PanelLivesShop>(SceneFixture.OpenPanel);
         Assert.Equal(2, DataManager.GetToolCount(3));
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         DataManager.ChangeStrengthCount(1);
         Click(panel, "Play");
@@ -174,7 +165,7 @@ public class LevelJobsTests
     public void Stage19UnlocksTheFirstBooster()
     {
         DataManager.stage = 19;
-        Enter(PanelType.HardLevel);
+        SceneFixture.Enter(PanelType.HardLevel);
         Assert.IsType<PanelToolUnLock>(SceneFixture.OpenPanel);
         Assert.False(DataManager.GetToolStatus(3));
         Assert.Equal(1, DataManager.GetToolCount(3));
@@ -220,27 +211,28 @@ public class LevelJobsTests
         Assert.Equal("Level", SceneFixture.OpenPanel.name);
     }
 
-    // Job 10: out of moves, five more cards are sold for gold (the gold shop without it), dearer the next time;
-    // closing the offer fails the level.
+    // Job 10: out of moves, five more cards are sold for 9 x goldMultiple gold (the gold shop without it), dearer the
+    // next time; closing the offer fails the level.
     [Fact]
     public void OutOfMovesSellsFiveCardsAndClosingTheOfferFails()
     {
         Play(2);
         RunOutOfMoves();
         PanelContinue offer = Assert.IsType<PanelContinue>(SceneFixture.OpenPanel);
+        Assert.Equal(new[] { 0, 0, 5 }, PanelContinue.tool);
+        Assert.False(PanelContinue.useTool);
         int price = 9 * DataManager.goldMultiple;
         Assert.True(offer.buy.activeSelf);
         Assert.Equal(price.ToString(), offer.priceText.text);
         Click(offer, "Buy");
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
 
         DataManager.ChangeGoldCount(price);
         Click(offer, "Buy");
         SceneFixture.Run(1);
         Assert.Equal(0, DataManager.GetGoldCount());
-        Assert.Equal(5, HandCount);
+        Assert.Equal(5, SceneFixture.HandCount);
         Assert.True(Game.canTouch);
         Assert.Null(SceneFixture.OpenPanel);
 
@@ -249,6 +241,7 @@ public class LevelJobsTests
         Assert.Equal((2 * price).ToString(), offer.priceText.text);
         Click(offer, "Fail");
         PanelFail fail = Assert.IsType<PanelFail>(SceneFixture.OpenPanel);
+        Assert.True(Game.isGameOver);
         Assert.Equal(4, DataManager.GetStrengthCount());
         Click(fail, "Exit");
         Assert.Equal(SceneType.Level, SceneFixture.Shown);
@@ -267,10 +260,10 @@ public class LevelJobsTests
         Click(offer, "Use");
         SceneFixture.Run(1);
         Assert.Equal(0, DataManager.GetToolCount(2));
-        Assert.Equal(5, HandCount);
+        Assert.Equal(5, SceneFixture.HandCount);
         Assert.True(Game.canTouch);
 
-        Enter(PanelType.Pause);
+        SceneFixture.Enter(PanelType.Pause);
         Click(Pause, "Resume");
         Assert.Null(SceneFixture.OpenPanel);
     }
@@ -304,7 +297,7 @@ public class LevelJobsTests
     public void QuittingALevelFailsItAndRetryOpensItsPanel()
     {
         Play(1);
-        Enter(PanelType.Pause);
+        SceneFixture.Enter(PanelType.Pause);
         Assert.True(Pause.buttonQiutLevel.activeSelf);
         Click(Pause, "QiutLevel");
         Click(SceneFixture.OpenPanel, "OK");
@@ -327,12 +320,11 @@ public class LevelJobsTests
             DataManager.stage = 1;
             SceneFixture.Load(SceneType.Play);
             DataManager.stage = stage;
-            Enter(PanelType.Fail);
+            SceneFixture.Enter(PanelType.Fail);
             Click(SceneFixture.OpenPanel, "Retry");
             Assert.IsType<PanelSaleOff>(SceneFixture.OpenPanel);
             Assert.Equal(1, PlayerPrefs.GetInt("ShowGift" + stage));
-            PanelManager.instance.ExitPanel();
-            SceneFixture.Run(1);
+            SceneFixture.Exit();
         }
     }
 
@@ -341,7 +333,7 @@ public class LevelJobsTests
     [Fact]
     public void PauseSwitchesAreSavedAndItsButtonsWork()
     {
-        Enter(PanelType.Pause);
+        SceneFixture.Enter(PanelType.Pause);
         PanelPause pause = Pause;
         Assert.True(pause.buttonMainMenu.activeSelf);
         Assert.False(pause.buttonQiutLevel.activeSelf);
@@ -361,8 +353,7 @@ public class LevelJobsTests
 
         Click(pause, "HelpHints");
         Assert.IsType<PanelHelp>(SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         Click(pause, "Language");
         Assert.IsType<PanelLanguage>(SceneFixture.OpenPanel);
     }
@@ -393,7 +384,7 @@ public class LevelJobsTests
     {
         Language text = Title();
         PlayerPrefs.SetString("Language", "French");
-        Enter(PanelType.Pause);
+        SceneFixture.Enter(PanelType.Pause);
         Click(Pause, "Language");
         PanelLanguage panel = Assert.IsType<PanelLanguage>(SceneFixture.OpenPanel);
         Assert.True(panel.mark[4].activeSelf);
@@ -407,8 +398,7 @@ public class LevelJobsTests
         Assert.Equal("title1", text.GetComponent<Text>().text);
         Assert.Equal(new Vector3(1, 0, 0), text.transform.localPosition);
         Assert.Same(Pause.languageSprite[1], Pause.languageImag.sprite);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         OpenLevel1();
         Assert.Equal("Nivel 1", LevelPanel.levelText.text);
     }
@@ -418,7 +408,7 @@ public class LevelJobsTests
     public void HelpPagesTurnAndStopAtTheirEnds()
     {
         PanelHelp help = Scene.Panel<PanelHelp>(PanelType.Help);
-        Enter(PanelType.Help);
+        SceneFixture.Enter(PanelType.Help);
         int pages = help.text.Length;
         for (int i = 0; i < pages; i++) SceneFixture.Click(help, "Last");
         Assert.True(help.text[0].activeSelf);

@@ -12,16 +12,11 @@ public class PlayTests
     static GameManager Game { get { return GameManager.instance; } }
     static Card Current { get { return Game.usedCardList.Peek().GetComponent<Card>(); } }
 
-    // The level of a stage dealt from its file (its tips already seen), with the pre-level tools marked or not.
+    // The level of a stage dealt from its file, with the pre-level tools marked or not.
     static void Deal(int stage, bool levelTools = false)
     {
-        foreach (string tip in new[] { "PlayTip", "ComboTip", "BlueTip", "SaveAreaTip" }) PlayerPrefs.SetInt(tip, 1);
         for (int i = 0; i < 3; i++) PanelLevel.isUseLevelTool[i] = levelTools;
-        DataManager.stage = stage;
-        if (SceneFixture.Shown == SceneType.Play) SceneFixture.Load(SceneType.Level);
-        SceneFixture.Load(SceneType.Play);
-        for (int i = 0; i < 3; i++) PanelLevel.isUseLevelTool[i] = false;
-        SceneFixture.Run(1);
+        SceneFixture.Play(stage);
     }
 
     static Card At(int layer, int row, int column) { return GameManager.tableCardIsPressedList[layer, row, column]; }
@@ -55,12 +50,6 @@ public class PlayTests
         return Take(card);
     }
 
-    static void Draw()
-    {
-        Input.Press(Camera.main.WorldToScreenPoint(Game.handPos));
-        SceneFixture.Run(0.5f);
-    }
-
     // Job 6: level 1 from its file, played by taps (a table card that goes, else the deck, drawn as jokers so that the
     // play is the same each time) to the Pass panel; the score is 10 x the combo a pick (50 more every fifth) and 50 a
     // card left in the deck; the stars as the score reaches a third, two thirds, all of the target; both saved.
@@ -89,7 +78,7 @@ public class PlayTests
             }
             else
             {
-                Draw();
+                SceneFixture.Draw();
                 deck--;
                 combo = 0;
             }
@@ -192,28 +181,8 @@ public class PlayTests
         }
         Assert.Equal(score + 50, Game.currentScore);
         Assert.Equal(1, PlayerPrefs.GetInt("CompleteCombo"));
-        Draw();
+        SceneFixture.Draw();
         Assert.Equal(new[] { 0, 4 }, new[] { Game.currentCombo, Game.currentTargetCombo });
-    }
-
-    // Deck drawn and nothing to take: the Continue panel offers five cards for 9 x goldMultiple gold; closing it fails.
-    [Fact]
-    public void OutOfMovesOpensContinueAndClosingItFails()
-    {
-        Deal(2);
-        Card.cardRandomValue = 0;
-        foreach (GameObject c in Game.tableCardList) c.GetComponent<Card>().SetValue(6);
-        foreach (Card c in Deck) c.SetValue(0);
-        while (Deck.Count > 0) Draw();
-        SceneFixture.Run(1);
-        PanelContinue offer = Assert.IsType<PanelContinue>(SceneFixture.OpenPanel);
-        Assert.Equal(new[] { 0, 0, 5 }, PanelContinue.tool);
-        Assert.False(PanelContinue.useTool);
-        Assert.Equal((9 * DataManager.goldMultiple).ToString(), offer.priceText.text);
-        SceneFixture.Click(offer, "Fail");
-        SceneFixture.Run(1);
-        Assert.IsType<PanelFail>(SceneFixture.OpenPanel);
-        Assert.True(Game.isGameOver);
     }
 
     // Tool 1 takes any uncovered card, blocks and all (the UI off meanwhile); tool 0 makes the current card a joker;

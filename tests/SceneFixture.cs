@@ -58,6 +58,51 @@ public static class SceneFixture
         Run(1);
     }
 
+    // A panel entered or the top one left through PanelManager, and a moment for it.
+    public static void Enter(PanelType type)
+    {
+        PanelManager.instance.EnterPanel(type);
+        Run(1);
+    }
+
+    public static void Exit()
+    {
+        PanelManager.instance.ExitPanel();
+        Run(1);
+    }
+
+    // The level of a stage dealt, its one-time tips already seen, and a moment for it.
+    public static void Play(int stage)
+    {
+        SeeTips();
+        DataManager.stage = stage;
+        if (Shown == SceneType.Play) Load(SceneType.Level);
+        Load(SceneType.Play);
+        Run(2);
+    }
+
+    // The one-time tips of play marked seen.
+    public static void SeeTips()
+    {
+        foreach (string tip in new[] { "PlayTip", "ComboTip", "BlueTip", "SaveAreaTip" }) PlayerPrefs.SetInt(tip, 1);
+    }
+
+    // A tap on the hand deck: a card drawn.
+    public static void Draw()
+    {
+        Input.Press(Camera.main.WorldToScreenPoint(GameManager.instance.handPos));
+        Run(0.5f);
+    }
+
+    public static int HandCount { get { return int.Parse(GameUIManager.instance.handCardCount.handCount.text); } }
+
+    // The map shown again, as after the main menu.
+    public static void ReloadMap()
+    {
+        Load(SceneType.Main);
+        Load(SceneType.Level);
+    }
+
     public static void Run(float seconds)
     {
         Host.Run(seconds);

@@ -15,19 +15,12 @@ public class SceneTests
         return Scene.map.GetComponentsInChildren<LevelButton>(true).First(b => b.numImage.text == level.ToString());
     }
 
-    static void ReloadMap()
-    {
-        SceneFixture.Load(SceneType.Main);
-        SceneFixture.Load(SceneType.Level);
-    }
-
     // Job 2: the scenes' buttons switch roots and canvases and close the panels; the rate panel after the first
     // return from the farm only.
     [Fact]
     public void ScenesSwitchRootsCanvasesAndPanels()
     {
-        PanelManager.instance.EnterPanel(PanelType.Pause);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.Pause);
         SceneFixture.Click(Scene.level.GetComponentInChildren<CookIcon>(), "EnterCookScene");
         SceneFixture.Run(1);
         Assert.True(Shown(Scene.cook));
@@ -50,8 +43,7 @@ public class SceneTests
             SceneFixture.Run(1);
             Assert.True(Shown(Scene.level));
             Assert.Equal(i == 0 ? "Rate" : null, SceneFixture.OpenPanel?.name);
-            PanelManager.instance.ExitPanel();
-            SceneFixture.Run(1);
+            SceneFixture.Exit();
         }
 
         SceneFixture.Click(Scene.Panel<PanelPause>(PanelType.Pause), "MainMenu");
@@ -79,18 +71,15 @@ public class SceneTests
     public void PanelsStackPausedAndResumed()
     {
         PanelBase pause = Scene.Panel<PanelPause>(PanelType.Pause);
-        PanelManager.instance.EnterPanel(PanelType.Pause);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.Pause);
         PanelManager.instance.EnterPanel("Help");
         SceneFixture.Run(1);
         Assert.IsType<PanelHelp>(SceneFixture.OpenPanel);
         Assert.False(pause.gameObject.activeSelf);
 
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         Assert.Same(pause, SceneFixture.OpenPanel);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         Assert.Null(SceneFixture.OpenPanel);
     }
 
@@ -98,8 +87,7 @@ public class SceneTests
     public void APanelEnteredWithinHalfASecondOfAnotherIsIgnored()
     {
         PanelManager.instance.EnterPanel(PanelType.Pause);
-        PanelManager.instance.EnterPanel(PanelType.Help);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.Help);
         Assert.IsType<PanelPause>(SceneFixture.OpenPanel);
     }
 
@@ -113,8 +101,7 @@ public class SceneTests
         SceneFixture.Run(1);
         Assert.Null(SceneFixture.OpenPanel);
 
-        PanelManager.instance.EnterPanel(PanelType.Rate);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.Rate);
         Input.PressKey(KeyCode.Escape);
         SceneFixture.Run(1);
         Assert.IsType<PanelRate>(SceneFixture.OpenPanel);
@@ -125,11 +112,9 @@ public class SceneTests
     {
         SceneFixture.Load(SceneType.Play);
         SceneFixture.Run(3);
-        PanelManager.instance.EnterPanel(PanelType.Pause);
-        SceneFixture.Run(1);
+        SceneFixture.Enter(PanelType.Pause);
         Assert.False(GameManager.instance.canTouch);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         Assert.True(GameManager.instance.canTouch);
     }
 
@@ -139,7 +124,7 @@ public class SceneTests
     {
         DataManager.SetStageStatus(16, false);
         DataManager.SetStageStars(1, 2);
-        ReloadMap();
+        SceneFixture.ReloadMap();
         LevelButton open = MapButton(1), locked = MapButton(2), hard = MapButton(16);
         Assert.Same(open.buttonSprite[1], open.buttonImage.sprite);
         Assert.Equal(new[] { true, true, false }, open.star.Select(s => s.activeSelf));
@@ -154,8 +139,7 @@ public class SceneTests
         SceneFixture.Run(1);
         Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
         Assert.Equal(16, DataManager.stage);
-        PanelManager.instance.ExitPanel();
-        SceneFixture.Run(1);
+        SceneFixture.Exit();
         SceneFixture.Click(open.GetComponent<Button>());
         SceneFixture.Run(1);
         Assert.Equal("Level", SceneFixture.OpenPanel.name);
@@ -169,7 +153,7 @@ public class SceneTests
         DataManager.SetStageStatus(4, false);
         DataManager.stage = 3;
         LevelButtonManager.isEnterNext = true;
-        ReloadMap();
+        SceneFixture.ReloadMap();
         SceneFixture.Run(2);
         Assert.Equal(4, DataManager.stage);
         Assert.Equal("Level", SceneFixture.OpenPanel.name);
@@ -177,7 +161,7 @@ public class SceneTests
         PanelManager.instance.ExitPanel();
         DataManager.stage = 16;
         LevelButtonManager.isRetry = true;
-        ReloadMap();
+        SceneFixture.ReloadMap();
         Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
         Assert.Equal(16, DataManager.stage);
     }
@@ -187,12 +171,12 @@ public class SceneTests
     public void ABoxOpensTheBoxBonusUntilOpened()
     {
         DataManager.SetStageStatus(11, false);
-        ReloadMap();
+        SceneFixture.ReloadMap();
         Assert.IsType<PanelBoxBonus>(SceneFixture.OpenPanel);
 
         PanelManager.instance.ExitPanel();
         PlayerPrefs.SetInt("Box10", 1);
-        ReloadMap();
+        SceneFixture.ReloadMap();
         Assert.Null(SceneFixture.OpenPanel);
     }
 }
