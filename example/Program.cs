@@ -1,5 +1,6 @@
-// The start: builds the scene, runs the engine's frame loop on its clock and plays level N (args[0], 1 by default)
-// as a player would, printing what the screen's texts show. Which card is taken is the game's answer to a tap.
+// The start: builds the scene, runs the engine's frame loop on its clock and plays level N (args[0], by default the
+// newest level open) as a player would, printing what the screen's texts show; on a first run, the talk that leads
+// into level 1. Which card is taken is the game's answer to a tap.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -9,26 +10,43 @@ static class Program
 {
     static int Main(string[] args)
     {
-        string stage = args.Length > 0 ? args[0] : "1";
         // the game's ad addresses answered by the ad-server stand-in on this machine
         AdServer server = new AdServer();
         System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy(server.url);
         Scene.Build();
         Host.Run(1);
 
-        LevelButton button = Scene.map.GetComponentsInChildren<LevelButton>().FirstOrDefault(b => b.numImage.gameObject.activeSelf && b.numImage.text == stage);
-        if (button == null)
+        TalkAni talk = Scene.level.GetComponentInChildren<TalkAni>();
+        if (talk.mask.activeSelf)
         {
-            Console.WriteLine("Level " + stage + " is locked.");
-            return 1;
+            // a first run: each tap shows the talk's line whole, or the next one; after the last, level 1 is dealt
+            for (int taps = 0; taps < 10 && !Scene.play.activeSelf; taps++)
+            {
+                Input.Press(Vector3.zero);
+                Host.Run(1);
+            }
+            Console.WriteLine("Talk: " + talk.text[0].text + " " + talk.text[1].text);
+            Host.Run(2);
+            Console.WriteLine("Level " + DataManager.stage + ", target score " + GameUIManager.instance.scoreTarget.targetScoreText.text);
         }
-        button.GetComponent<Button>().onClick.Invoke();
-        Host.Run(1);
-        PanelLevel levelPanel = Scene.Panel<PanelLevel>(PanelType.Level);
-        Console.WriteLine(levelPanel.levelText.text + ", target score " + levelPanel.scoreText.text);
+        else
+        {
+            LevelButton[] open = Scene.map.GetComponentsInChildren<LevelButton>().Where(b => b.numImage.gameObject.activeSelf && b.numImage.text != "0").ToArray();
+            string stage = args.Length > 0 ? args[0] : open.Max(b => int.Parse(b.numImage.text)).ToString();
+            LevelButton button = open.FirstOrDefault(b => b.numImage.text == stage);
+            if (button == null)
+            {
+                Console.WriteLine("Level " + stage + " is locked.");
+                return 1;
+            }
+            button.GetComponent<Button>().onClick.Invoke();
+            Host.Run(1);
+            PanelLevel levelPanel = Scene.Panel<PanelLevel>(PanelType.Level);
+            Console.WriteLine(levelPanel.levelText.text + ", target score " + levelPanel.scoreText.text);
 
-        Scene.Button(levelPanel, "Play").onClick.Invoke();
-        Host.Run(3);
+            Scene.Button(levelPanel, "Play").onClick.Invoke();
+            Host.Run(3);
+        }
         PanelPass pass = Scene.Panel<PanelPass>(PanelType.Pass);
         PanelContinue offer = Scene.Panel<PanelContinue>(PanelType.Continue);
         GameUIManager hud = GameUIManager.instance;

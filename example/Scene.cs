@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Spine.Unity;
 
@@ -23,6 +24,7 @@ public static class Scene
         { "ChangePosByLanguage.*", 16 }, { "ShowNumber.*", 5 }, { "PanelBoxBonus.*", 3 }, { "PanelBoxBonusPanel.*", 4 },
         { "FeedController.*", 7 }, { "PanelMoreGame.*", 5 }, { "PanelDailyTask.*", 3 }, { "PanelMaterialShop.*", 12 },
         { "PanelBag.*", 12 }, { "PanelCookMenu.*", 13 }, { "PanelCookingBonus.*", 8 }, { "PanelCooking.color", 2 }, { "PanelToolShop2.*", 3 },
+        { "TalkAni.*", 2 }, { "SpriteAni.sprite", 3 }, { "ImageAni.sprite", 3 },
     };
 
     // What a placeholder carries beyond its field's type (the game gets it with GetComponent).
@@ -90,13 +92,29 @@ public static class Scene
 
         main = Root("Main");
         main.AddComponent<Canvas>();
+        Buttons(Add<BackLevel>(main, "BackLevel"));
+        Add<MenuButton>(main, "MenuButton");
+        GameObject loadIcon = Child(main, "LoadIcon");
+        loadIcon.AddComponent<Button>();
+        Wire(loadIcon.AddComponent<LoadIcon>());
+        Title(main);
+        for (int i = 0; i < 3; i++) Add<CloudAni>(main, "Cloud" + i).transform.localPosition = new Vector3(-200 + 200 * i, 500, 0);
+        foreach (Type t in new[] { typeof(SunAni), typeof(SpotAni), typeof(SparkAni), typeof(EyeAni), typeof(ImageAni) }) Animation(main, t);
+        Add<LeafAni>(main, "Leaf").rotate = new Vector3(0, 0, 20);
+        EyeAni eye = main.GetComponentInChildren<EyeAni>(true);
+        eye.aniTime = 0.2f;
+        eye.interval = 2;
+        ButtonAni start = Add<ButtonAni>(main, "StartButton");
+        start.targetScale = new Vector3(1.2f, 1.2f, 1);
+        start.time = 0.5f;
+        start.ease = DG.Tweening.Ease.Linear;
+        Add<Anchor>(main, "Anchor").anchorType = AnchorType.Area;
 
         level = Root("Level");
         level.AddComponent<Canvas>();
         GameObject feedIcon = Child(level, "FeedIcon");
         feedIcon.AddComponent<Image>();
-        feedIcon.AddComponent<Button>();
-        Buttons(Wire(feedIcon.AddComponent<FeedIcon>()));
+        On(feedIcon, Wire(feedIcon.AddComponent<FeedIcon>()), "EnterFeedScene");
         Buttons(Add<CookIcon>(level, "CookIcon"));
         Strength lives = Add<Strength>(level, "Strength");
         Buttons(lives);
@@ -106,21 +124,35 @@ public static class Scene
         Buttons(Add<EnterDailyTask>(level, "EnterDailyTask"));
         Buttons(Add<VideoIcon>(level, "VideoIcon"));
         Buttons(Add<OrderIcon>(level, "OrderIcon"));
+        TalkAni talk = Add<TalkAni>(level, "TalkAni");
+        talk.mask.SetActive(false);
+        foreach (Text text in talk.text) text.gameObject.SetActive(false);
         map = Add<LevelButtonManager>(level, "LevelMap", false);
+        // The map at its top, level 1 on the screen (LevelButtonManager.topPos less SetPosY's offset 450). Its three
+        // slices hold one block of 61 levels (1-21, 22-44, 45-61, as ShowMap counts them), stacked at mapPos from their
+        // middles: their heights add up to the block's 6850, their buttons spread evenly over them.
+        map.transform.localPosition = new Vector3(0, 112074.2f, 0);
+        int[] counts = { 21, 23, 17 };
+        float[] heights = { 1882, 2150, 2818 };
         map.mapSliced = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0, first = 0; i < 3; first += counts[i++])
         {
             GameObject sliced = Child(map.gameObject, "MapSliced" + i);
-            for (int b = 0; b < 61; b++)
+            sliced.GetComponent<RectTransform>().sizeDelta = new Vector2(720, heights[i]);
+            for (int b = 0; b < counts[i]; b++)
             {
                 GameObject button = Child(sliced, "LevelButton" + b);
                 button.AddComponent<Image>();
                 button.AddComponent<Button>();
                 Wire(button.AddComponent<LevelButton>());
-                button.transform.localPosition = new Vector3(0, 100 * b, 0);
+                button.transform.localPosition = new Vector3(0, heights[i] * ((b + 0.5f) / counts[i] - 0.5f), 0);
             }
-            map.mapSliced[i] = Wire(sliced.AddComponent<MapSliced>()).gameObject;
+            MapSliced part = Wire(sliced.AddComponent<MapSliced>());
+            part.buttonCount = first;
+            map.mapSliced[i] = part.gameObject;
         }
+        MapAnimalAni mapAnimal = Add<MapAnimalAni>(map.gameObject, "MapAnimal");
+        mapAnimal.aniName = "chicken_walk";
         foreach (int stage in new[] { 10, 20, 30 })
         {
             LevelBox box = Add<LevelBox>(map.gameObject, "LevelBox" + stage);
@@ -134,7 +166,13 @@ public static class Scene
         Add<GameUIManager>(play, "GameUIManager");
         Buttons(play.GetComponentInChildren<UI_UnDoButton>(true));
         GameObject table = Root("Table");
-        Add<TipManager>(table, "TipManager");
+        TipManager tips = Add<TipManager>(table, "TipManager");
+        foreach (GameObject tip in new[] { tips.mask.gameObject, tips.buleTipGo1, tips.buleTipGo2, tips.scaleTip }) tip.SetActive(false);
+        Animation(table, typeof(SpriteAni));
+        SetLayer layer = Add<SetLayer>(table, "Effect");
+        layer.layerName = "Tip";
+        layer.sortingOrder = 3;
+        for (int i = 0; i < 2; i++) Child(layer.gameObject, "Renderer" + i).AddComponent<SpriteRenderer>();
         GameManager gm = Add<GameManager>(table, "GameManager", false);
         gm.startTip = Add<StartTip>(play, "StartTip");
         gm.collectBag = Add<CollectBag>(play, "CollectBag");
@@ -151,6 +189,10 @@ public static class Scene
         FeedController farm = Add<FeedController>(feed, "FeedController", false);
         Child(farm.gameObject, "Farm");
         Wire(farm);
+        On(farm.collectButton, farm, "Collect");
+        On(farm.button[1], farm, "AnimalButton");
+        On(farm.button[3], farm, "FoodButton");
+        Add<SetGrassScale>(feed, "Grass").scale = 1;
         Buttons(Add<BackLevel>(feed, "BackLevel"));
         Buttons(Add<Sliver>(feed, "Sliver"));
         Buttons(Add<Capacity>(feed, "Capacity"));
@@ -159,6 +201,8 @@ public static class Scene
         cook.AddComponent<Canvas>();
         Buttons(Add<CookScene>(cook, "CookScene"));
         CookingAni cookingAni = Add<CookingAni>(cook, "CookingAni");
+        cookingAni.gameObject.SetActive(false);
+        Buttons(cookingAni);
         Buttons(Add<BackLevel>(cook, "BackLevel"));
 
         GameObject scenesGo = Root("SceneManager");
@@ -181,6 +225,10 @@ public static class Scene
             if (p is PanelCooking) ((PanelCooking)p).cookingAni = cookingAni;
             Buttons(Wire(p));
         }
+        CookOrderSlot slot = Panel<PanelOrder>(PanelType.Order).slotPrefab.GetComponent<CookOrderSlot>();
+        On(slot.button, slot, "Cooking");
+        Title(Panel<PanelPause>(PanelType.Pause).gameObject);
+        Add<HardLevelAni>(Panel<PanelLevel>(PanelType.HardLevel).gameObject, "HardLevelAni");
 
         foreach (GameObject root in new[] { manager, cameraGo, canvas, level, scenesGo }) root.SetActive(true);
     }
@@ -224,11 +272,41 @@ public static class Scene
         foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
             if (m.ReturnType == typeof(void) && m.GetParameters().Length == 0 && game == m.DeclaringType.Assembly
                 && m.GetBaseDefinition().DeclaringType != typeof(PanelBase) && c.transform.Find(m.Name) == null)
-            {
-                Button button = Child(c.gameObject, m.Name).AddComponent<Button>();
-                MethodInfo handler = m;
-                button.onClick.AddListener(() => handler.Invoke(c, null));
-            }
+                On(Child(c.gameObject, m.Name), c, m.Name);
+    }
+
+    // The object's Button wired to a public handler of a component, as in the Inspector (a copy calls its own).
+    static void On(GameObject go, Component c, string handler)
+    {
+        Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), c, handler));
+    }
+
+    // A title in the player's language, placed for it (placeholder text and height by the language's index).
+    static void Title(GameObject parent)
+    {
+        GameObject go = Child(parent, "Title");
+        go.AddComponent<Text>();
+        Language language = go.AddComponent<Language>();
+        ChangePosByLanguage pos = go.AddComponent<ChangePosByLanguage>();
+        language.textValue = new string[16];
+        pos.pos = new Vector3[16];
+        for (int i = 0; i < 16; i++)
+        {
+            language.textValue[i] = "Title " + i;
+            pos.pos[i] = new Vector3(0, 10 * i, 0);
+        }
+        Wire(language);
+    }
+
+    // An animation on an image or sprite of its own, its frames 0.2 s apart.
+    static void Animation(GameObject parent, Type type)
+    {
+        GameObject go = Child(parent, type.Name);
+        go.AddComponent(type == typeof(SpriteAni) ? typeof(SpriteRenderer) : typeof(Image));
+        Component c = Wire(go.AddComponent(type));
+        FieldInfo time = type.GetField("time");
+        if (time != null) time.SetValue(c, 0.2f);
     }
 
     // Fills every public null Inspector field of a game component with a blank placeholder.
@@ -294,7 +372,7 @@ public static class Scene
     {
         GameObject go = Child(prefabs, name);
         go.AddComponent<SkeletonGraphic>();
-        Wire(go.AddComponent(animal));
+        On(go, Wire(go.AddComponent(animal)), "EnterPanel");
         return go;
     }
 

@@ -72,12 +72,7 @@ public class ExtrasTests : IDisposable
     {
         PanelPause pause = Scene.Panel<PanelPause>(PanelType.Pause);
         PanelMoreGame panel = Scene.Panel<PanelMoreGame>(PanelType.MoreGame);
-        GameObject menu = Make(typeof(MenuButton));
-        MenuButton menuButton = menu.GetComponent<MenuButton>();
-        menuButton.count = new GameObject("count");
-        menuButton.count.transform.SetParent(menu.transform);
-        menuButton.countValue = menuButton.count.AddComponent<Text>();
-        menu.SetActive(true);
+        MenuButton menuButton = Scene.main.GetComponentInChildren<MenuButton>(true);
         int loads = 0;
         Action loaded = () => loads++;
         SystemPorting.onOpenMore += loaded;
@@ -85,6 +80,7 @@ public class ExtrasTests : IDisposable
         {
             // not loaded (offline): the Android side shows its own
             PanelMoreGame.isLoaded = false;
+            SceneFixture.Enter(PanelType.Pause);
             SceneFixture.Click(pause, "MoreGame");
             Assert.Equal("saveParam:7", AndroidJavaClass.calls.Last());
 
@@ -256,109 +252,91 @@ public class ExtrasTests : IDisposable
         Assert.True(tool == null);
     }
 
+    // The scene's animations, seen once their scene is shown.
     [Fact]
     public void AnimationsMoveAndScale()
     {
-        GameObject[] clouds = Enumerable.Range(0, 3).Select(i => Make(typeof(CloudAni))).ToArray();
-        foreach (GameObject c in clouds) { c.transform.localPosition = new Vector3(5, 20, 0); c.SetActive(true); }
-        GameObject leaf = Make(typeof(LeafAni));
-        leaf.GetComponent<LeafAni>().rotate = new Vector3(0, 0, 20);
-        GameObject hard = Make(typeof(HardLevelAni));
-        GameObject button = Make(typeof(ButtonAni));
-        ButtonAni ani = button.GetComponent<ButtonAni>();
-        ani.targetScale = new Vector3(1.2f, 1.2f, 1);
-        ani.time = 0.5f;
-        ani.ease = DG.Tweening.Ease.Linear;
-        foreach (GameObject go in new[] { leaf, hard, button }) go.SetActive(true);
+        SceneFixture.Load(SceneType.Main);
+        GameObject[] clouds = Scene.main.GetComponentsInChildren<CloudAni>().Select(c => c.gameObject).ToArray();
+        GameObject leaf = Scene.main.GetComponentInChildren<LeafAni>().gameObject;
+        GameObject button = Scene.main.GetComponentInChildren<ButtonAni>().gameObject;
+        DataManager.stage = 16;
+        SceneFixture.Enter(PanelType.HardLevel);
+        GameObject hard = Scene.canvas.GetComponentInChildren<HardLevelAni>().gameObject;
 
+        float leafStart = leaf.transform.localEulerAngles.z;
         List<Vector3[]> seen = Watch(2f, () => new[] { leaf.transform.localEulerAngles, hard.transform.localScale, button.transform.localScale }
             .Concat(clouds.Select(c => c.transform.localPosition)).ToArray());
-        // clouds drift up or down by less than 10
-        Assert.All(seen, s => Assert.All(s.Skip(3), p => Assert.True(p.x == 5 && Math.Abs(p.y - 20) <= 10)));
-        Assert.Contains(seen, s => s.Skip(3).Any(p => p.y != 20));
-        // the leaf turns by its angle in a second and back
-        Assert.InRange(seen.Max(s => Angle(s[0].z)), 19f, 20.01f);
-        Assert.InRange(Angle(seen.Last()[0].z), -1.5f, 1.5f);
-        // the hard-level mark beats after a second, the button swells and shrinks in its time
-        Assert.All(seen.Take(29), s => Assert.Equal(1f, s[1].x, 3));
+        // clouds drift up or down by less than 10 from where the scene holds them
+        Assert.Equal(3, clouds.Length);
+        Assert.All(seen, s => Assert.All(s.Skip(3), p => Assert.True(Math.Abs(p.y - 500) <= 10)));
+        Assert.Contains(seen, s => s.Skip(3).Any(p => p.y != 500));
+        // the leaf turns by its angle and back, a second each way
+        float[] turned = seen.Select(s => Angle(s[0].z - leafStart)).ToArray();
+        Assert.InRange(turned.Max() - turned.Min(), 19f, 20.01f);
+        Assert.InRange(Angle(seen.Last()[0].z - leafStart), -1.5f, 1.5f);
+        // the hard-level mark beats every two seconds, the button swells and shrinks in its time
         Assert.InRange(seen.Max(s => s[1].x), 1.2f, 1.26f);
-        Assert.InRange(seen[15][2].x, 1.18f, 1.2f);
-        Assert.InRange(seen[30][2].x, 1f, 1.02f);
+        Assert.InRange(seen.Max(s => s[2].x), 1.18f, 1.2f);
+        Assert.InRange(seen.Min(s => s[2].x), 1f, 1.02f);
     }
 
     [Fact]
     public void AnimationsFade()
     {
-        GameObject sun = Make(typeof(Image), typeof(SunAni));
-        GameObject spot = Make(typeof(Image), typeof(SpotAni));
-        GameObject spark = Make(typeof(Image), typeof(SparkAni));
-        GameObject eye = Make(typeof(Image), typeof(EyeAni));
-        eye.GetComponent<EyeAni>().aniTime = 0.2f;
-        eye.GetComponent<EyeAni>().interval = 2;
-        GameObject[] all = { sun, spot, spark, eye };
-        foreach (GameObject go in all) go.SetActive(true);
-
-        Assert.InRange(sun.transform.localScale.x, 0.5f, 1f);
-        List<float[]> seen = Watch(4.5f, () => all.Select(go => go.GetComponent<Image>().color.a).ToArray());
+        SceneFixture.Load(SceneType.Main);
+        Image[] all = new Type[] { typeof(SunAni), typeof(SpotAni), typeof(SparkAni), typeof(EyeAni) }
+            .Select(t => Scene.main.GetComponentsInChildren<MonoBehaviour>().First(m => m.GetType() == t).GetComponent<Image>()).ToArray();
+        Assert.InRange(all[0].transform.localScale.x, 0.5f, 1f);
+        List<float[]> seen = Watch(4.5f, () => all.Select(i => i.color.a).ToArray());
         // the sun, spots and sparks fade out and in again
-        for (int i = 0; i < 3; i++)
-        {
-            Assert.Equal(1f, seen[0][i]);
-            Assert.True(seen.Min(s => s[i]) < 0.05f);
-        }
-        // the eye closes at a random moment within a second, and opens again after its interval
+        for (int i = 0; i < 3; i++) Assert.True(seen.Min(s => s[i]) < 0.05f && seen.Max(s => s[i]) > 0.95f);
+        // the eye closes, and opens again after its interval
         int closed = seen.FindIndex(s => s[3] == 0);
-        Assert.InRange(closed, 1, 40);
+        Assert.InRange(closed, 0, 40);
         Assert.Contains(seen.Skip(closed + 50), s => s[3] == 1);
+    }
+
+    // Frames shown one after the other, 0.2 s each, back to the first.
+    static void Cycles(Sprite[] frames, Func<Sprite> shown)
+    {
+        List<Sprite> seen = Watch(0.7f, shown);
+        seen = seen.Where((f, i) => i == 0 || f != seen[i - 1]).ToList();
+        int first = Array.IndexOf(frames, seen[0]);
+        Assert.Equal(Enumerable.Range(first, 4).Select(i => frames[i % 3]), seen);
     }
 
     [Fact]
     public void AnimationsCycleTheirFrames()
     {
-        GameObject sprite = Make(typeof(SpriteRenderer), typeof(SpriteAni));
-        GameObject image = Make(typeof(Image), typeof(ImageAni));
-        SpriteAni spriteAni = sprite.GetComponent<SpriteAni>();
-        ImageAni imageAni = image.GetComponent<ImageAni>();
-        spriteAni.sprite = imageAni.sprite = Sprites(3);
-        spriteAni.time = imageAni.time = 0.2f;
-        GameObject animal = Make(typeof(SkeletonGraphic), typeof(MapAnimalAni));
-        MapAnimalAni animalAni = animal.GetComponent<MapAnimalAni>();
-        animalAni.skeletonGraphic = animal.GetComponent<SkeletonGraphic>();
-        animalAni.aniName = "chicken_walk";
-        foreach (GameObject go in new[] { sprite, image, animal }) go.SetActive(true);
-        Spine.TrackEntry first = animalAni.skeletonGraphic.AnimationState.GetCurrent(0);
-        Assert.Equal("chicken_walk", first.Animation.Name);
+        SceneFixture.Load(SceneType.Play);
+        SpriteAni sprite = GameManager.instance.transform.parent.GetComponentInChildren<SpriteAni>();
+        Cycles(sprite.sprite, () => sprite.GetComponent<SpriteRenderer>().sprite);
+        SceneFixture.Load(SceneType.Main);
+        ImageAni image = Scene.main.GetComponentInChildren<ImageAni>();
+        Cycles(image.sprite, () => image.GetComponent<Image>().sprite);
 
-        List<Sprite[]> seen = Watch(0.7f, () => new[] { sprite.GetComponent<SpriteRenderer>().sprite, image.GetComponent<Image>().sprite });
-        Sprite[] s = spriteAni.sprite;
-        foreach (int k in new[] { 0, 1 })
-        {
-            List<Sprite> frames = seen.Select(f => f[k]).Where((f, i) => i == 0 || f != seen[i - 1][k]).ToList();
-            Assert.Equal(new[] { s[0], s[1], s[2], s[0] }, frames);
-        }
-        // the animal plays its animation again every two or three seconds
-        Host.Run(2.5f);
-        Assert.NotSame(first, animalAni.skeletonGraphic.AnimationState.GetCurrent(0));
+        // the map's animal plays its animation again every two or three seconds
+        SceneFixture.Load(SceneType.Level);
+        MapAnimalAni animal = Scene.map.GetComponentInChildren<MapAnimalAni>();
+        Spine.TrackEntry entry = animal.skeletonGraphic.AnimationState.GetCurrent(0);
+        Assert.Equal("chicken_walk", entry.Animation.Name);
+        Host.Run(3.1f);
+        Assert.NotSame(entry, animal.skeletonGraphic.AnimationState.GetCurrent(0));
     }
 
     [Fact]
     public void GrassScaleAndLayerAreSet()
     {
-        GameObject grass = Make(typeof(SetGrassScale));
-        grass.GetComponent<SetGrassScale>().scale = 2;
-        GameObject layered = Make(typeof(SetLayer));
-        SetLayer layer = layered.GetComponent<SetLayer>();
-        layer.layerName = "Tip";
-        layer.sortingOrder = 3;
-        SpriteRenderer[] renderers = Enumerable.Range(0, 2).Select(i => new GameObject("r" + i).AddComponent<SpriteRenderer>()).ToArray();
-        foreach (SpriteRenderer r in renderers) r.transform.SetParent(layered.transform);
-        grass.SetActive(true);
-        layered.SetActive(true);
-        Host.Frame(1f / 30);
+        SceneFixture.Load(SceneType.Feed);
+        SceneFixture.Load(SceneType.Play);
+        Transform grass = Scene.feed.GetComponentInChildren<SetGrassScale>(true).transform;
+        SpriteRenderer[] renderers = GameManager.instance.transform.parent.GetComponentInChildren<SetLayer>().GetComponentsInChildren<SpriteRenderer>();
 
         // 480/262.5 of the height, for the screen's aspect (1280x720)
-        Assert.Equal(2 * 1.8285714f * 720 / 1280, grass.transform.localScale.x, 4);
-        Assert.Equal(2f, grass.transform.localScale.y);
+        Assert.Equal(1.8285714f * 720 / 1280, grass.localScale.x, 4);
+        Assert.Equal(1f, grass.localScale.y);
+        Assert.Equal(2, renderers.Length);
         Assert.All(renderers, r => Assert.True(r.sortingLayerName == "Tip" && r.sortingOrder == 3));
     }
 }

@@ -21,24 +21,12 @@ public class FarmTests : IDisposable
         SceneFixture.Run(3);
     }
 
-    static T Part<T>(GameObject parent) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
-
-    static Text Text(GameObject parent)
-    {
-        var go = new GameObject("Text");
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<Text>();
-    }
-
+    // The farm icon tapped, open from stage 8.
     static FeedController EnterFarm()
     {
-        SceneFixture.Click(Scene.level.GetComponentInChildren<FeedIcon>(), "EnterFeedScene");
+        DataManager.SetStageStatus(8, false);
+        SceneFixture.ReloadMap();
+        SceneFixture.Click(Scene.level.GetComponentInChildren<FeedIcon>().GetComponent<Button>());
         SceneFixture.Run(1);
         return FeedController.instance;
     }
@@ -90,6 +78,8 @@ public class FarmTests : IDisposable
     {
         DataManager.ChangeGoldCount(100);
         FeedController farm = EnterFarm();
+        SceneFixture.Click(farm.button[1].GetComponent<Button>());
+        Assert.True(farm.menuSlot[0].activeSelf && farm.button[3].activeSelf);
         farm.ShowAnimalPanel(0);
         SceneFixture.Run(1);
         PanelAnimal panel = Assert.IsType<PanelAnimal>(SceneFixture.OpenPanel);
@@ -102,13 +92,14 @@ public class FarmTests : IDisposable
         Animal chicken = Animals(0).Last();
         SceneFixture.Run(1.1f);
         Assert.True(chicken.collectTip.activeSelf);
-        Assert.True(farm.collectButton.activeSelf);
-        farm.Collect();
+        SceneFixture.Click(farm.collectButton.GetComponent<Button>());
         SceneFixture.Run(40);
         Assert.Equal(FeedController.animalProducing[0] % 1000, DataManager.GetSliverCount());
         Assert.Equal(AnimalStatus.Hungry, chicken.GetAnimalStatus());
         Assert.True(chicken.hungryTip.activeSelf);
 
+        SceneFixture.Click(farm.button[3].GetComponent<Button>());
+        Assert.True(farm.menuSlot[1].activeSelf);
         farm.BuyFood(0);
         Assert.Equal(FeedController.animalProducing[0] - FeedController.foodPriceValue[0], DataManager.GetSliverCount());
         Assert.Equal(AnimalStatus.Producing, chicken.GetAnimalStatus());
@@ -116,6 +107,11 @@ public class FarmTests : IDisposable
         DataManager.SetAnimalTime(0, 1, DataManager.collectInterval);
         Assert.Equal(AnimalStatus.Collect, chicken.GetAnimalStatus());
 
+        // a tap on the chicken opens its panel, where it is sold
+        SceneFixture.Exit();
+        SceneFixture.Click(chicken.GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Same(panel, SceneFixture.OpenPanel);
         int gold = DataManager.GetGoldCount();
         SceneFixture.Click(panel, "Sell");
         Assert.Equal(0, DataManager.GetAniCount(0));
@@ -150,7 +146,8 @@ public class FarmTests : IDisposable
 
         farm.BuyFood(0); // the chicken is not hungry: nothing
         Assert.Equal(0, PlayerPrefs.GetInt("FeedFish"));
-        farm.Collect();
+        SceneFixture.Run(1.1f);
+        SceneFixture.Click(farm.collectButton.GetComponent<Button>());
         SceneFixture.Run(40);
         DataManager.ChangeGoldCount(-99999);
         DataManager.ChangeSliverCount(-DataManager.GetSliverCount());
@@ -192,10 +189,13 @@ public class FarmTests : IDisposable
     public void TheFarmEntryIsOpenFromStage8()
     {
         FeedIcon icon = Scene.level.GetComponentInChildren<FeedIcon>();
-        Assert.False(icon.GetComponent<Image>().enabled || icon.GetComponent<Button>().enabled);
-        DataManager.SetStageStatus(8, false);
-        SceneFixture.ReloadMap();
-        Assert.True(icon.GetComponent<Image>().enabled && icon.GetComponent<Button>().enabled);
+        SceneFixture.Click(icon.GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Equal(SceneType.Level, SceneFixture.Shown);
+        Assert.False(icon.GetComponent<Image>().enabled);
+        EnterFarm();
+        Assert.Equal(SceneType.Feed, SceneFixture.Shown);
+        Assert.True(icon.GetComponent<Image>().enabled);
     }
 
     // The dog's animation follows its state: hungry, eating, walking while producing, happy when ready.
@@ -236,7 +236,7 @@ public class FarmTests : IDisposable
         SceneFixture.Run(1.5f);
         Assert.True(CookingAni.isCooking);
 
-        Scene.cook.GetComponentInChildren<CookingAni>().FaskCook();
+        SceneFixture.Click(Scene.cook.GetComponentInChildren<CookingAni>(), "FaskCook");
         Assert.Equal(24 - DataManager.foodFastPrice[0], DataManager.GetGoldCount());
         Assert.False(CookingAni.isCooking);
         Assert.IsType<PanelBonusGet>(SceneFixture.OpenPanel);
@@ -251,7 +251,7 @@ public class FarmTests : IDisposable
     public void ADishCooksOnItsTimer()
     {
         CookingAni oven = Cook(0);
-        oven.FaskCook();
+        SceneFixture.Click(oven, "FaskCook");
         SceneFixture.Run(1);
         Assert.IsType<PanelGoldShop>(SceneFixture.OpenPanel);
         Assert.True(CookingAni.isCooking);
@@ -296,11 +296,11 @@ public class FarmTests : IDisposable
     public void AnOrderBonusIsPaidOnceForItsDish()
     {
         DataManager.ChangeGoldCount(100);
-        Cook(0).FaskCook();
+        SceneFixture.Click(Cook(0), "FaskCook");
         SceneFixture.Run(4);
         Assert.IsType<PanelCookingBonus>(SceneFixture.OpenPanel);
         PanelManager.instance.ExitPanel();
-        Cook(0).FaskCook();
+        SceneFixture.Click(Cook(0), "FaskCook");
         SceneFixture.Run(4);
         Assert.False(Scene.Panel<PanelCookingBonus>(PanelType.CookingBonus).gameObject.activeSelf);
 
@@ -315,23 +315,22 @@ public class FarmTests : IDisposable
         PanelManager.instance.ExitPanel();
         SceneFixture.Exit();
         DataManager.SetFoodStatus(1, true);
-        Cook(1).FaskCook();
+        SceneFixture.Click(Cook(1), "FaskCook");
         SceneFixture.Run(4);
         Assert.False(Scene.Panel<PanelCookingBonus>(PanelType.CookingBonus).gameObject.activeSelf);
         Assert.False(DataManager.GetOrderStatus(1));
     }
 
-    // The first visit to the map: the talk, then a tap leads to the level.
+    // The first visit to the map (the scene's talk, copied as it loads for a new player): the talk, then a tap leads
+    // to the level.
     [Fact]
     public void TheFirstVisitTalksThenPlays()
     {
-        TalkAni talk = Part<TalkAni>(Scene.level);
-        talk.mask = new GameObject("mask");
-        talk.slot = new[] { new GameObject("slot0"), new GameObject("slot1") };
-        talk.text = new[] { Text(talk.gameObject), Text(talk.gameObject) };
-        talk.font = new[] { new Font() };
-        talk.gameObject.SetActive(true);
+        TalkAni seen = Scene.level.GetComponentInChildren<TalkAni>();
+        TalkAni talk = UnityEngine.Object.Instantiate(seen, seen.transform.parent);
+        Assert.False(talk.mask.activeSelf);
         SceneFixture.Run(6);
+        Assert.True(talk.mask.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("IsTalk"));
         Assert.StartsWith("Chef", talk.text[0].text);
         Assert.Equal(SceneType.Level, SceneFixture.Shown);
@@ -363,7 +362,7 @@ public class FarmTests : IDisposable
         Assert.Equal(new[] { true, false, false }, slots.Select(s => s.readyMark.activeSelf));
         Assert.Equal(new[] { false, false, true }, slots.Select(s => s.cookedMark.activeSelf));
 
-        slots[0].Cooking();
+        SceneFixture.Click(slots[0].button.GetComponent<Button>());
         SceneFixture.Run(1);
         Assert.Equal(SceneType.Cook, SceneFixture.Shown);
         Assert.IsType<PanelCooking>(SceneFixture.OpenPanel);

@@ -358,31 +358,11 @@ public class LevelJobsTests
         Assert.IsType<PanelLanguage>(SceneFixture.OpenPanel);
     }
 
-    static Language title;
-
-    // A text and a position by language, as the scene's titles carry them.
-    static Language Title()
-    {
-        if (title == null)
-        {
-            GameObject go = new GameObject("Title");
-            go.transform.SetParent(Scene.canvas.transform);
-            go.AddComponent<Text>();
-            title = go.AddComponent<Language>();
-            title.textFont = new Font[16];
-            title.textValue = Enumerable.Range(0, 16).Select(i => "title" + i).ToArray();
-            go.AddComponent<ChangePosByLanguage>().pos = Enumerable.Range(0, 16).Select(i => new Vector3(i, 0, 0)).ToArray();
-            SceneFixture.Run(0.1f);
-        }
-        return title;
-    }
-
     // Job 13: a language chosen is saved and every text and position redrawn; OK without a new choice keeps the one
     // saved before.
     [Fact]
     public void ALanguageChosenIsSavedAndEveryTextRedrawn()
     {
-        Language text = Title();
         PlayerPrefs.SetString("Language", "French");
         SceneFixture.Enter(PanelType.Pause);
         Click(Pause, "Language");
@@ -395,8 +375,13 @@ public class LevelJobsTests
         panel.Change(1);
         Click(panel, "Done");
         Assert.Equal("Spanish", PlayerPrefs.GetString("Language"));
-        Assert.Equal("title1", text.GetComponent<Text>().text);
-        Assert.Equal(new Vector3(1, 0, 0), text.transform.localPosition);
+        // the titles of the main menu and of the pause panel
+        foreach (GameObject root in new[] { Scene.main, Pause.gameObject })
+        {
+            Transform title = root.transform.Find("Title");
+            Assert.Equal("Title 1", title.GetComponent<Text>().text);
+            Assert.Equal(new Vector3(0, 10, 0), title.localPosition);
+        }
         Assert.Same(Pause.languageSprite[1], Pause.languageImag.sprite);
         SceneFixture.Exit();
         OpenLevel1();

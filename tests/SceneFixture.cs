@@ -31,7 +31,9 @@ public static class SceneFixture
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir + "/"); // the big ad's image is saved at path + name
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "PlayerPrefs.txt"));
+            PlayerPrefs.SetInt("IsTalk", 1); // the first visit's talk seen: a test plays it on a copy of the scene's
             Scene.Build();
+            Run(0.1f);
             built = true;
         }
         PlayerPrefs.DeleteAll();
@@ -115,9 +117,10 @@ public static class SceneFixture
         Host.Frame(1f / 30);
     }
 
+    // A tap on a button, taken by an active and enabled one only, as by the event system.
     public static void Click(Button button)
     {
-        button.onClick.Invoke();
+        if (button.enabled && button.gameObject.activeInHierarchy) button.onClick.Invoke();
         Host.Frame(1f / 30);
     }
 

@@ -20,6 +20,8 @@ public class SceneTests
     [Fact]
     public void ScenesSwitchRootsCanvasesAndPanels()
     {
+        DataManager.SetStageStatus(8, false); // the farm's way in
+        SceneFixture.ReloadMap();
         SceneFixture.Enter(PanelType.Pause);
         SceneFixture.Click(Scene.level.GetComponentInChildren<CookIcon>(), "EnterCookScene");
         SceneFixture.Run(1);
@@ -36,7 +38,7 @@ public class SceneTests
 
         for (int i = 0; i < 2; i++)
         {
-            SceneFixture.Click(Scene.level.GetComponentInChildren<FeedIcon>(), "EnterFeedScene");
+            SceneFixture.Click(Scene.level.GetComponentInChildren<FeedIcon>().GetComponent<Button>());
             SceneFixture.Run(1);
             Assert.True(Shown(Scene.feed));
             SceneFixture.Click(Scene.feed.GetComponentInChildren<BackLevel>(), "BackToLevelScene");
@@ -46,10 +48,14 @@ public class SceneTests
             SceneFixture.Exit();
         }
 
+        SceneFixture.Enter(PanelType.Pause);
         SceneFixture.Click(Scene.Panel<PanelPause>(PanelType.Pause), "MainMenu");
         SceneFixture.Run(1);
         Assert.True(Shown(Scene.main));
         Assert.False(Scene.level.activeSelf);
+        SceneFixture.Click(Scene.main.GetComponentInChildren<BackLevel>(), "BackToLevelScene");
+        SceneFixture.Run(1);
+        Assert.True(Shown(Scene.level));
     }
 
     [Fact]
@@ -164,6 +170,34 @@ public class SceneTests
         SceneFixture.ReloadMap();
         Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
         Assert.Equal(16, DataManager.stage);
+    }
+
+    // Passes far along the map (a player at level 70 passes a dozen more) leave its buttons reading their levels and
+    // status, and a tap on one opens its panel.
+    [Fact]
+    public void TheMapKeepsItsButtonsAfterPassesFarAlong()
+    {
+        for (int i = 2; i <= 70; i++) DataManager.SetStageStatus(i, false);
+        foreach (int box in new[] { 10, 20, 30 }) PlayerPrefs.SetInt("Box" + box, 1);
+        DataManager.stage = 70;
+        while (DataManager.stage < 82)
+        {
+            DataManager.SetStageStatus(DataManager.stage + 1, false);
+            LevelButtonManager.isEnterNext = true;
+            SceneFixture.ReloadMap();
+            SceneFixture.Run(2);
+            SceneFixture.Exit(); // the level panel, or the big ad every sixth visit
+        }
+        for (int level = 1; level <= 44; level++)
+        {
+            LevelButton button = MapButton(level);
+            Assert.True(button.numImage.gameObject.activeSelf);
+            Assert.Same(button.buttonSprite[1 + (DataManager.hardLevel.Contains(level) ? 2 : 0)], button.buttonImage.sprite);
+        }
+        SceneFixture.Click(MapButton(2).GetComponent<Button>());
+        SceneFixture.Run(1);
+        Assert.Equal("Level", SceneFixture.OpenPanel.name);
+        Assert.Equal(2, DataManager.stage);
     }
 
     // A box on the map opens the box bonus once the level after it is open, until it was opened.

@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Object: Unity's "a destroyed object equals null", Instantiate (a deep copy of a
-// hierarchy with references inside it pointed at the copy) and Destroy (done at the frame's end).
+// hierarchy with references and Inspector-wired listeners inside it pointed at the copy) and Destroy (done at the
+// frame's end).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,8 +58,10 @@ namespace UnityEngine
 
         static object Copy(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v is Delegate || v.GetType().IsValueType) return v;
             object done;
+            // a listener wired in the Inspector calls the copy's component
+            if (v is Delegate d) return d.Target != null && map.TryGetValue(d.Target, out done) ? Delegate.CreateDelegate(d.GetType(), done, d.Method) : v;
+            if (v == null || v is string || v.GetType().IsValueType) return v;
             if (map.TryGetValue(v, out done)) return done;
             if (v is Object) return v;
             if (v is Array a)
