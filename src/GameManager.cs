@@ -70,6 +70,7 @@ public class GameManager : MonoBehaviour
         public Card card;
         public bool isPick;
         public int score, combo, targetCombo;
+        public System.Action restore;                   //a pick: puts back the key, locks, chains, kelp, moss, vines and leaves it changed
     }
 
     void Awake()
@@ -352,7 +353,8 @@ public class GameManager : MonoBehaviour
             isTip = false;
             TipManager.instance.ExitTip(true, true);
         }
-        unDoList.Push(new UnDoStep { card = card, isPick = true, score = currentScore, combo = currentCombo, targetCombo = currentTargetCombo });
+        UnDoStep step = new UnDoStep { card = card, isPick = true, score = currentScore, combo = currentCombo, targetCombo = currentTargetCombo };
+        unDoList.Push(step);
         Vector3 pos = card.transform.position;
         tableCardList.Remove(card.gameObject);
         card.SetOtherPressed(true);
@@ -392,19 +394,30 @@ public class GameManager : MonoBehaviour
         if (card.isKey)
         {
             card.SetKey(false, true, key);
+            step.restore += () => card.SetKey(true, true, key);
         }
         for (int i = 0; i < tableCardList.Count; i++)
         {
             Card other = tableCardList[i].GetComponent<Card>();
+            int count = other.specialValue;
             if (other.isLock && other.specialValue == key)
             {
                 other.SetLock(false, true, key);
+                step.restore += () => other.SetLock(true, true, key);
             }
-            if (other.isChain) other.SetChain(other.specialValue - 1);
-            if (other.isKelp) other.SetKelp(other.specialValue - 1);
+            if (other.isChain)
+            {
+                other.SetChain(count - 1);
+                step.restore += () => other.SetChain(count);
+            }
+            if (other.isKelp)
+            {
+                other.SetKelp(count - 1);
+                step.restore += () => other.SetKelp(count);
+            }
             if (System.Math.Abs(other.y - card.y) <= 2 && System.Math.Abs(other.z - card.z) <= 2)
             {
-                Weaken(other, false);
+                step.restore += Weaken(other, false);
             }
         }
         collectBag.Collect(pos, materials[card]);
@@ -412,32 +425,39 @@ public class GameManager : MonoBehaviour
         AfterMove();
     }
 
-    //青苔、藤蔓、葉子退一階 (1 -> 0, 0 -> 無); all: 全部清除
-    void Weaken(Card card, bool all)
+    //青苔、藤蔓、葉子退一階 (1 -> 0, 0 -> 無); all: 全部清除. Returns what puts the stage back (undo), else null
+    System.Action Weaken(Card card, bool all)
     {
         bool keep = !all && card.specialValue > 0;
+        int stage = card.specialValue;
         if (card.cardType == CardType.Moss && card.isMoss)
         {
             card.SetMoss(keep, true, 0);
+            return () => card.SetMoss(true, true, stage);
         }
         else if (card.cardType == CardType.Leaf && card.isMoss)
         {
             card.SetLeaf(keep, true, 0);
+            return () => card.SetLeaf(true, true, stage);
         }
         else if (card.cardType == CardType.Vine && card.isVine)
         {
             card.SetVine(keep, true, 0);
+            return () => card.SetVine(true, true, stage);
         }
         else if (card.cardType == CardType.MossUpDown && card.isMossUpDown)
         {
             card.SetMossUpDown(keep, false, 0, card.upDownValue);
             if (!keep) card.SetUpDown(true, false, card.upDownValue);
+            return () => card.SetMossUpDown(true, false, stage, card.upDownValue);
         }
         else if (card.cardType == CardType.VineUpDown && card.isVineUpDown)
         {
             card.SetVineUpDown(keep, false, 0, card.upDownValue);
             if (!keep) card.SetUpDown(true, false, card.upDownValue);
+            return () => card.SetVineUpDown(true, false, stage, card.upDownValue);
         }
+        return null;
     }
 
     //抽手牌
@@ -485,6 +505,10 @@ public class GameManager : MonoBehaviour
         if (currentTargetCard >= targetCard && currentBlueCard >= blueCardCount && currentTargetCombo >= targetCombo)
         {
             StartCoroutine(Pass());
+        }
+        else if (tableCardList.Count == 0)
+        {
+            StartCoroutine(Fail());
         }
         else if (!HasMove())
         {
@@ -645,6 +669,7 @@ public class GameManager : MonoBehaviour
                 currentBlueCard--;
             }
             materialCollect.Remove(materials[card] - 1);
+            if (step.restore != null) step.restore();
             GameUIManager.instance.ShowBossCardCount(tableCardList.Count);
         }
         else

@@ -132,6 +132,25 @@ public class ExtrasTests : IDisposable
         }
     }
 
+    // The promoted game's icon (LoadIcon) shows once its image is downloaded; game 2's, gone from the server, does not.
+    [Fact]
+    public void ThePromotedGamesIconShowsWhenItsImageLoads()
+    {
+        GameObject go = Make(typeof(Button), typeof(Image), typeof(LoadIcon));
+        LoadIcon icon = go.GetComponent<LoadIcon>();
+        icon.image = new[] { go.GetComponent<Image>() };
+        icon.tool = new GameObject[0];
+        icon.tip = icon.slot = go;
+        go.SetActive(true);
+        Until(() => icon.image[0].enabled);
+        File.Delete(Path.Combine(Application.dataPath, "Resources", "Icon0.png"));
+        PlayerPrefs.SetInt("LoadIconIndex", 1);
+        go.SetActive(false);
+        go.SetActive(true);
+        SceneFixture.Run(1);
+        Assert.False(icon.image[0].enabled);
+    }
+
     [Fact]
     public void LevelFilesAreWrittenEncryptedForTheLevelsCountedAndReadBack()
     {

@@ -124,6 +124,26 @@ public class FarmTests : IDisposable
         Assert.DoesNotContain(chicken, Animals(0));
     }
 
+    // Food paid past the silver takes just the gold missing, silver kept 0-999: 1400 from 1 gold and 400 silver, then
+    // from 3 gold and 400 silver.
+    [Fact]
+    public void FoodPaidPastTheSilverTakesJustTheGoldMissing()
+    {
+        for (int i = 2; i <= 40; i++) DataManager.SetStageStatus(i, false);
+        DataManager.ChangeGoldCount(FeedController.animalPriceValue[3] + 1);
+        DataManager.ChangeSliverCount(400);
+        FeedController farm = EnterFarm();
+        farm.BuyAnimal(3);
+        farm.BuyFood(3);
+        Assert.Equal(new[] { 0, 0 }, new[] { DataManager.GetGoldCount(), DataManager.GetSliverCount() });
+        DataManager.SetAnimalHungry(3, 1, true);
+        DataManager.ChangeGoldCount(3);
+        DataManager.ChangeSliverCount(400);
+        farm.BuyFood(3);
+        Assert.Equal(new[] { 2, 0 }, new[] { DataManager.GetGoldCount(), DataManager.GetSliverCount() });
+        Assert.Equal("0", Scene.feed.GetComponentInChildren<Sliver>().sliverText.text);
+    }
+
     // Buying needs gold (else the gold shop) and room (else the capacity panel); food is for a hungry animal of
     // its kind and needs silver or gold (else the gold shop).
     [Fact]

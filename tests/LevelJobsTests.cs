@@ -248,6 +248,22 @@ public class LevelJobsTests
         Assert.Null(SceneFixture.OpenPanel);
     }
 
+    // A table cleared with a target unmet (level 4's combo of four, a draw after each pick) fails, as closing the offer.
+    [Fact]
+    public void AClearedTableWithATargetUnmetFails()
+    {
+        Play(4);
+        for (int i = 0; i < 20 && Game.tableCardList.Count > 0; i++)
+        {
+            Take();
+            SceneFixture.Draw();
+        }
+        SceneFixture.Run(1);
+        Assert.Empty(Game.tableCardList);
+        Assert.IsType<PanelFail>(SceneFixture.OpenPanel);
+        Assert.Equal(0, Game.currentTargetCombo);
+    }
+
     // An owned extra-cards tool is used instead, and the offer stays closed.
     [Fact]
     public void OutOfMovesUsesAnOwnedTool()

@@ -50,6 +50,13 @@ public class PlayTests
         return Take(card);
     }
 
+    // A tap on the undo button.
+    static void UnDo()
+    {
+        SceneFixture.Click(GameUIManager.instance.unDoButton, "UnDo");
+        SceneFixture.Run(0.5f);
+    }
+
     // Job 6: level 1 from its file, played by taps (a table card that goes, else the deck, drawn as jokers so that the
     // play is the same each time) to the Pass panel; the score is 10 x the combo a pick (50 more every fifth) and 50 a
     // card left in the deck; the stars as the score reaches a third, two thirds, all of the target; both saved.
@@ -161,6 +168,35 @@ public class PlayTests
         Assert.True(TakeWithJoker(At(1, 1, 3)));
         Assert.False(Take(mossUp, 7, 6));
         Assert.True(Take(mossUp, 5, 6));
+    }
+
+    // Undo takes a pick back whole: its key and the lock it opened are back, the chain and kelp it counted down and the
+    // moss it weakened too, so that taking the card again counts once.
+    [Fact]
+    public void UndoPutsBackWhatThePickReleased()
+    {
+        DataManager.ChangeUnDoCount(1);
+        Deal(5);
+        Card key = At(3, 3, 9), locked = At(3, 3, 1);
+        Assert.True(Take(key, 4, 5));
+        UnDo();
+        Assert.False(Take(locked, 4, 5));
+        Assert.True(Take(key, 4, 5));
+        Assert.True(Take(locked, 4, 5));
+
+        Deal(9);
+        Assert.True(TakeWithJoker(At(1, 3, 1)));
+        UnDo();
+        foreach (Card c in new[] { At(1, 3, 1), At(1, 3, 3) }) Assert.True(TakeWithJoker(c));
+        Assert.False(Take(At(1, 1, 7), 4, 5));        // kelp 3, two picks
+        Assert.True(TakeWithJoker(At(1, 3, 5)));
+        Assert.False(Take(At(1, 1, 1), 4, 5));        // chain 4, three picks
+
+        Deal(7);
+        Assert.True(TakeWithJoker(At(1, 1, 5)));
+        UnDo();
+        Assert.True(TakeWithJoker(At(1, 3, 1)));
+        Assert.False(Take(At(1, 1, 3), 4, 5));        // moss 1, one pick within two steps
     }
 
     // A run of picks scores 10 x its length, 50 more at the fifth (a completed combo for the daily task); the combo

@@ -561,8 +561,8 @@ public class DataManager : MonoBehaviour
         PlayerPrefs.SetInt("Sliver", PlayerPrefs.GetInt("Sliver") + sliverChangeCount);
         if (PlayerPrefs.GetInt("Sliver") < 0)
         {
-            ChangeGoldCount(PlayerPrefs.GetInt("Sliver") / 1000 - 1);
-            PlayerPrefs.SetInt("Sliver", 1000 + PlayerPrefs.GetInt("Sliver") % 1000);
+            ChangeGoldCount((PlayerPrefs.GetInt("Sliver") + 1) / 1000 - 1);
+            PlayerPrefs.SetInt("Sliver", (1000 + PlayerPrefs.GetInt("Sliver") % 1000) % 1000);
         }
         else if (PlayerPrefs.GetInt("Sliver") > 999)
         {

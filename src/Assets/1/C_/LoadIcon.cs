@@ -108,7 +108,7 @@ public class LoadIcon : MonoBehaviour
 		WWW www = new WWW (url);
 		yield return www;
 		try {
-			if (www.texture.format == TextureFormat.DXT5) {
+			if (www.texture.format == TextureFormat.RGB24 || www.texture.format == TextureFormat.ARGB32) {
 				Texture2D texture = new Texture2D (120, 120);
 				texture = www.texture;
 				Sprite sprite = Sprite.Create (texture, new Rect (0, 0, 
