@@ -128,22 +128,20 @@ public class ExtrasTests : IDisposable
         }
     }
 
-    // The promoted game's icon (LoadIcon) shows once its image is downloaded; game 2's, gone from the server, does not.
+    // The promoted game's icon on the main menu shows once its image is downloaded; game 2's, gone from the server,
+    // does not.
     [Fact]
     public void ThePromotedGamesIconShowsWhenItsImageLoads()
     {
-        GameObject go = Make(typeof(Button), typeof(Image), typeof(LoadIcon));
-        LoadIcon icon = go.GetComponent<LoadIcon>();
-        icon.image = new[] { go.GetComponent<Image>() };
-        icon.tool = new GameObject[0];
-        icon.tip = icon.slot = go;
-        go.SetActive(true);
+        LoadIcon icon = Scene.main.GetComponentInChildren<LoadIcon>(true);
+        string saved = Path.Combine(Application.dataPath, "Resources", "Icon0.png"); // the icon kept once shown
+        File.Delete(saved);
+        SceneFixture.Load(SceneType.Main);
         Until(() => icon.image[0].enabled);
-        File.Delete(Path.Combine(Application.dataPath, "Resources", "Icon0.png"));
+        File.Delete(saved);
         PlayerPrefs.SetInt("LoadIconIndex", 1);
-        go.SetActive(false);
-        go.SetActive(true);
-        SceneFixture.Run(1);
+        SceneFixture.Load(SceneType.Level);
+        SceneFixture.Load(SceneType.Main);
         Assert.False(icon.image[0].enabled);
     }
 
