@@ -49,9 +49,10 @@ static class Program
         }
         PanelPass pass = Scene.Panel<PanelPass>(PanelType.Pass);
         PanelContinue offer = Scene.Panel<PanelContinue>(PanelType.Continue);
+        PanelFail fail = Scene.Panel<PanelFail>(PanelType.Fail);
         GameUIManager hud = GameUIManager.instance;
         string shown = null;
-        for (int moves = 0; moves < 500 && !pass.gameObject.activeSelf && !offer.gameObject.activeSelf; moves++)
+        for (int moves = 0; moves < 500 && !pass.gameObject.activeSelf && !offer.gameObject.activeSelf && !fail.gameObject.activeSelf; moves++)
         {
             string now = "score " + hud.currentScore.scoreText.text + ", hand " + hud.handCardCount.handCount.text;
             if (now != shown) Console.WriteLine(now);
@@ -72,6 +73,8 @@ static class Program
             Console.WriteLine("Pass: " + pass.levelText.text + ", score " + pass.scoreText.text + ", stars " + pass.star.Count(s => s.activeSelf));
         else if (offer.gameObject.activeSelf)
             Console.WriteLine("Out of moves: Continue offers " + PanelContinue.tool[2] + " more cards for " + offer.priceText.text + " gold");
+        else if (fail.gameObject.activeSelf)
+            Console.WriteLine("Failed: the table is cleared, a target unmet");
         else
         {
             Console.WriteLine("The level did not end.");
