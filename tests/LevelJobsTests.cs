@@ -22,9 +22,11 @@ public class LevelJobsTests
     }
 
     // Level 1's button on the map tapped.
-    static void OpenLevel1()
+    static void OpenLevel1() { OpenLevel(1); }
+
+    static void OpenLevel(int stage)
     {
-        SceneFixture.Click(Scene.map.GetComponentsInChildren<LevelButton>().First(b => b.numImage.gameObject.activeSelf && b.numImage.text == "1").GetComponent<Button>());
+        SceneFixture.Click(Scene.map.GetComponentsInChildren<LevelButton>().First(b => b.numImage.gameObject.activeSelf && b.numImage.text == stage.ToString()).GetComponent<Button>());
         SceneFixture.Run(1);
     }
 
@@ -173,6 +175,18 @@ public class LevelJobsTests
         Assert.Equal("HardLevel", SceneFixture.OpenPanel.name);
     }
 
+    // At stage 28, a placeholder level (README), the level panel opened on the map unlocks booster 4 and gives one.
+    [Fact]
+    public void Stage28UnlocksTheSecondBooster()
+    {
+        DataManager.SetStageStatus(28, false);
+        SceneFixture.ReloadMap();
+        OpenLevel(28);
+        Assert.IsType<PanelToolUnLock>(SceneFixture.OpenPanel);
+        Assert.False(DataManager.GetToolStatus(4));
+        Assert.Equal(1, DataManager.GetToolCount(4));
+    }
+
     // Job 9: a level won: its score shown, the new level counted for the daily task; before stage 3 Next deals the
     // next level in place.
     [Fact]
@@ -209,6 +223,30 @@ public class LevelJobsTests
         Assert.Equal(SceneType.Level, SceneFixture.Shown);
         Assert.Equal(4, DataManager.stage);
         Assert.Equal("Level", SceneFixture.OpenPanel.name);
+    }
+
+    // Level 20 won (its box opened before), back on the map 21 is open: a tap opens its panel with the target of its
+    // file, a placeholder (README); Play deals it, and a tap on its one card, gold, wins it with three stars.
+    [Fact]
+    public void AfterLevel20ATapOn21OpensItAndATapWinsIt()
+    {
+        PlayerPrefs.SetInt("Box20", 1);
+        Play(20);
+        Win();
+        Click(Assert.IsType<PanelPass>(SceneFixture.OpenPanel), "Exit");
+        OpenLevel(21);
+        PanelLevel panel = Assert.IsType<PanelLevel>(SceneFixture.OpenPanel);
+        Assert.Equal("Level 21", panel.levelText.text);
+
+        Click(panel, "Play");
+        SceneFixture.Run(2);
+        Assert.Equal(Game.targetScore.ToString(), panel.scoreText.text);
+        Assert.Equal(1, Game.targetCard);
+        SceneFixture.Tap(Game.tableCardList.Single());
+        SceneFixture.Run(3);
+        Assert.IsType<PanelPass>(SceneFixture.OpenPanel);
+        Assert.Equal(3, Game.currentStarCount);
+        Assert.False(DataManager.GetStageStatus(22));
     }
 
     // Job 10: out of moves, five more cards are sold for 9 x goldMultiple gold (the gold shop without it), dearer the
