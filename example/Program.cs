@@ -41,7 +41,7 @@ static class Program
             }
             button.GetComponent<Button>().onClick.Invoke();
             Host.Run(1);
-            PanelLevel levelPanel = Scene.Panel<PanelLevel>(PanelType.Level);
+            PanelLevel levelPanel = Scene.canvas.GetComponentsInChildren<PanelLevel>().First(); // the level's, or a hard level's
             Console.WriteLine(levelPanel.levelText.text + ", target score " + levelPanel.scoreText.text);
 
             Scene.Button(levelPanel, "Play").onClick.Invoke();
