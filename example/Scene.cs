@@ -92,6 +92,7 @@ public static class Scene
 
         main = Root("Main");
         main.AddComponent<Canvas>();
+        // the main menu: its way to the map, the more-games count, the promoted game's icon, a title, its animations
         Buttons(Add<BackLevel>(main, "BackLevel"));
         Add<MenuButton>(main, "MenuButton");
         GameObject loadIcon = Child(main, "LoadIcon");
@@ -167,7 +168,7 @@ public static class Scene
         Buttons(play.GetComponentInChildren<UI_UnDoButton>(true));
         GameObject table = Root("Table");
         TipManager tips = Add<TipManager>(table, "TipManager");
-        foreach (GameObject tip in new[] { tips.mask.gameObject, tips.buleTipGo1, tips.buleTipGo2, tips.scaleTip }) tip.SetActive(false);
+        foreach (GameObject tip in new[] { tips.mask.gameObject, tips.buleTipGo1, tips.buleTipGo2, tips.scaleTip }) tip.SetActive(false); // shown by a tip
         Animation(table, typeof(SpriteAni));
         SetLayer layer = Add<SetLayer>(table, "Effect");
         layer.layerName = "Tip";
