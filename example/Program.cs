@@ -31,7 +31,7 @@ static class Program
         }
         else
         {
-            LevelButton[] open = Scene.map.GetComponentsInChildren<LevelButton>().Where(b => b.numImage.gameObject.activeSelf && b.numImage.text != "0").ToArray();
+            LevelButton[] open = Scene.map.GetComponentsInChildren<LevelButton>().Where(b => b.numImage.gameObject.activeSelf).ToArray();
             string stage = args.Length > 0 ? args[0] : open.Max(b => int.Parse(b.numImage.text)).ToString();
             LevelButton button = open.FirstOrDefault(b => b.numImage.text == stage);
             if (button == null)

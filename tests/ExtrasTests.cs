@@ -34,7 +34,7 @@ public class ExtrasTests : IDisposable
         return go;
     }
 
-    static Sprite[] Sprites(int n, float width = 1)
+    static Sprite[] Sprites(int n, float width)
     {
         return Enumerable.Range(0, n).Select(i => Sprite.Create(new Texture2D((int)width, 30), new Rect(0, 0, width, 30), Vector2.zero)).ToArray();
     }

@@ -21,9 +21,7 @@ public class LevelJobsTests
         SceneFixture.Run(1);
     }
 
-    // Level 1's button on the map tapped.
-    static void OpenLevel1() { OpenLevel(1); }
-
+    // A level's button on the map tapped.
     static void OpenLevel(int stage)
     {
         SceneFixture.Click(Scene.map.GetComponentsInChildren<LevelButton>().First(b => b.numImage.gameObject.activeSelf && b.numImage.text == stage.ToString()).GetComponent<Button>());
@@ -116,7 +114,7 @@ public class LevelJobsTests
     public void TheLevelPanelShowsTheLevelAndPlayDealsIt()
     {
         DataManager.SetStageStars(1, 2);
-        OpenLevel1();
+        OpenLevel(1);
         PanelLevel panel = Assert.IsType<PanelLevel>(SceneFixture.OpenPanel);
         Assert.Equal("Level 1", panel.levelText.text);
         Assert.Equal(new[] { true, true, false }, panel.star.Select(s => s.activeSelf));
@@ -137,7 +135,7 @@ public class LevelJobsTests
         DataManager.SetToolStatus(3, false);
         DataManager.ChangeToolCount(3, 2);
         DataManager.SetToolStatus(4, false);
-        OpenLevel1();
+        OpenLevel(1);
         PanelLevel panel = LevelPanel;
         panel.UseTool(2);
         panel.UseTool(0);
@@ -438,7 +436,7 @@ public class LevelJobsTests
         }
         Assert.Same(Pause.languageSprite[1], Pause.languageImag.sprite);
         SceneFixture.Exit();
-        OpenLevel1();
+        OpenLevel(1);
         Assert.Equal("Nivel 1", LevelPanel.levelText.text);
     }
 
