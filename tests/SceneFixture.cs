@@ -47,7 +47,7 @@ public static class SceneFixture
         FeedController.bonus.Clear();
         PanelLevel.isUseLevelTool[0] = PanelLevel.isUseLevelTool[1] = PanelLevel.isUseLevelTool[2] = false;
         Run(1);
-        Load(SceneType.Main);
+        if (Shown != SceneType.Main) Load(SceneType.Main); // the game never loads a scene onto the one shown
         // panels left open outside PanelManager's stack (e.g. by a pending coroutine)
         foreach (PanelBase p in Scene.canvas.GetComponentsInChildren<PanelBase>()) p.gameObject.SetActive(false);
         Load(SceneType.Level);
