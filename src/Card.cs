@@ -84,7 +84,7 @@ public class Card : MonoBehaviour
         {
             top.sprite = valueSpriteA[cardValue + Random.Range(0, 2) * 13];
         }
-        else if (PlayerPrefs.GetInt("CardSkin") == 2)
+        else if (PlayerPrefs.GetInt("CardSkin") == 3)
         {
             top.sprite = valueSpriteA[cardValue + Random.Range(0, 2) * 13];
         }
@@ -385,7 +385,7 @@ public class Card : MonoBehaviour
             {
                 top.sprite = valueSpriteA[26];
             }
-            else if (PlayerPrefs.GetInt("CardSkin") == 2)
+            else if (PlayerPrefs.GetInt("CardSkin") == 3)
             {
                 top.sprite = valueSpriteA[26];
             }
@@ -404,7 +404,7 @@ public class Card : MonoBehaviour
             {
                 top.sprite = valueSpriteA[cardValue + Random.Range(0, 2) * 13];
             }
-            else if (PlayerPrefs.GetInt("CardSkin") == 2)
+            else if (PlayerPrefs.GetInt("CardSkin") == 3)
             {
                 top.sprite = valueSpriteA[cardValue + Random.Range(0, 2) * 13];
             }
@@ -872,7 +872,7 @@ public class Card : MonoBehaviour
     public void SetLeaf(bool showLeaf, bool isAni, int leafIndex)
     {
         specialValue = leafIndex;
-        isMoss = showLeaf;
+        isLeaf = showLeaf;
         if (showLeaf)
         {
             topEffect.sprite = leafSprite[leafIndex];
@@ -957,7 +957,7 @@ public class Card : MonoBehaviour
         }
         else
         {
-            AudioManager.instance.PlaySound(SoundName.BreakMoss);
+            AudioManager.instance.PlaySound(SoundName.BreakVine);
             if (isAni)
             {
                 this.transform.DOPunchScale(Vector3.one * 0.1F, 0.5F, 10, 1).Play();
@@ -1030,6 +1030,10 @@ public class Card : MonoBehaviour
         isVine=false;
         isChain=false;
         isKelp=false;
+        isLeaf=false;
+        isMossUpDown=false;
+        isVineUpDown=false;
+        upDownValue=0;
     }
 
     public void SetLayer(int index)

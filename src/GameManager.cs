@@ -328,7 +328,7 @@ public class GameManager : MonoBehaviour
     //能否接在 current 上 (face down cards turn up as soon as they are uncovered)
     bool CanPick(Card card, Card current)
     {
-        if (card.isPressed || card.isLock || card.isChain || card.isKelp || card.isMoss || card.isVine
+        if (card.isPressed || card.isLock || card.isChain || card.isKelp || card.isMoss || card.isVine || card.isLeaf
             || card.cardType == CardType.MossUpDown && card.isMossUpDown || card.cardType == CardType.VineUpDown && card.isVineUpDown)
         {
             return false;
@@ -435,7 +435,7 @@ public class GameManager : MonoBehaviour
             card.SetMoss(keep, true, 0);
             return () => card.SetMoss(true, true, stage);
         }
-        else if (card.cardType == CardType.Leaf && card.isMoss)
+        else if (card.cardType == CardType.Leaf && card.isLeaf)
         {
             card.SetLeaf(keep, true, 0);
             return () => card.SetLeaf(true, true, stage);

@@ -244,6 +244,41 @@ public class ExtrasTests : IDisposable
         Assert.Equal(1000f, game.startTip.transform.localPosition.y, 3);
     }
 
+    // The combo tip leaves at its tap, and a blue tip later takes its own two taps with the mask kept between them;
+    // beside a combo slot the blue targets take the slots after it (level 18: two blue cards, a combo target).
+    [Fact]
+    public void TheComboAndBlueTipsLeaveAtTheirTapsAndBlueTargetsFollowTheComboSlot()
+    {
+        TipManager tips = TipManager.instance;
+        DataManager.stage = 4;
+        SceneFixture.Load(SceneType.Play);
+        SceneFixture.Run(2);
+        Assert.True(tips.mask.gameObject.activeSelf);
+        TapAside();
+        Assert.False(tips.mask.gameObject.activeSelf);
+        DataManager.stage = 7;
+        SceneFixture.Load(SceneType.Level);
+        SceneFixture.Load(SceneType.Play);
+        SceneFixture.Run(2);
+        TapAside();
+        Assert.True(tips.buleTipGo2.activeSelf);
+        Assert.True(tips.mask.gameObject.activeSelf);
+        TapAside();
+        Assert.False(tips.mask.gameObject.activeSelf);
+
+        SceneFixture.Play(18);
+        UI_CardTarget target = GameUIManager.instance.cardTarget;
+        Assert.Equal(2, GameManager.instance.blueCardCount);
+        Assert.Equal(new[] { target.cardSprite[0], target.cardSprite[1], target.cardSprite[1], target.cardSprite[0] },
+            target.targetCard.Skip(1).Take(4).Select(c => c.GetComponent<Image>().sprite));
+    }
+
+    static void TapAside()
+    {
+        Input.Press(Vector3.zero);
+        SceneFixture.Run(0.5f);
+    }
+
     [Fact]
     public void EffectsAreDestroyedWhenDone()
     {

@@ -248,6 +248,27 @@ public class PlayTests
         Assert.True(Take(At(3, 3, 3), 4, 5));         // its bandage gone
     }
 
+    // Level 10's leaf cards are dealt as leaf cards; after that level, with its leaves on the table, the cards dealt
+    // again for level 1 carry none.
+    [Fact]
+    public void LeafCardsAreDealtAsLeavesAndTheirCardsDealtAgainCarryNone()
+    {
+        Deal(10);
+        Assert.True(At(0, 0, 0).isLeaf && At(0, 2, 8).isLeaf);
+        Deal(1);
+        Assert.DoesNotContain(Game.allCardList, b => b.GetComponent<Card>().isLeaf);
+    }
+
+    // The fourth card skin shows each card's value: the deck's as dealt, the table's as the level file sets it.
+    [Fact]
+    public void TheFourthCardSkinShowsEveryValue()
+    {
+        PlayerPrefs.SetInt("CardSkin", 3);
+        Deal(1);
+        foreach (Card c in Game.allCardList.Select(b => b.GetComponent<Card>()).Where(c => c.cardValue != 100))
+            Assert.Contains(c.top.sprite, new[] { c.valueSpriteA[c.cardValue], c.valueSpriteA[c.cardValue + 13] });
+    }
+
     // Fixed levels keep the file's values (level 1: 10 at (1, 1, 0)); the others shift them all by cardRandomValue
     // (level 7: 10 at (1, 1, 5)).
     [Fact]

@@ -60,6 +60,7 @@ public class MapSliced : MonoBehaviour
                         break;
                     }
                 }
+                light.transform.DOKill();
                 light.transform.DOLocalMove(Vector3.zero, 1).Play().SetDelay(0.8f).OnComplete(delegate()
                 {
                     effect.SetActive(true);

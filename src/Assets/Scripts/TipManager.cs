@@ -179,6 +179,7 @@ public class TipManager : MonoBehaviour
 
     public void ExitComboTip()
     {
+        isComboTip = false;
         Canvas canvas = GameUIManager.instance.cardTarget.targetSlot[0].GetComponent<Canvas>();
         canvas.sortingLayerName = "Default";
         canvas.sortingOrder = 5;
@@ -266,6 +267,7 @@ public class TipManager : MonoBehaviour
     private void RecycleTipLight(GameObject tipLight)
     {
         tipLight.GetComponent<SpriteRenderer>().DOKill();
+        tipLight.transform.GetChild(1).GetComponent<SpriteRenderer>().DOKill();
         tipLight.SetActive(false);
         tipLight.transform.position = new Vector3(0, 1000, 0);
         tipLight.transform.eulerAngles = new Vector3(0, -180, 0);

@@ -61,7 +61,7 @@ public class UI_CardTarget : MonoBehaviour
         {
             for (int i = 1; i <= GameManager.instance.blueCardCount; i++)
             {
-                targetCard[i].GetComponent<Image>().sprite = cardSprite[1];
+                targetCard[targetCombo > 0 ? i + 1 : i].GetComponent<Image>().sprite = cardSprite[1];//有连击槽位时取分目标从槽位2开始
             }
         }
         yield return new WaitForSeconds(1f);

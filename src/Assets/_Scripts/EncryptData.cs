@@ -25,6 +25,8 @@ public class EncryptData : MonoBehaviour
             FileStream readFS = new FileStream(@"Map/" + levelName + ".xml", FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(readFS);
             string xmlResult = sr.ReadToEnd();
+            sr.Close();
+            readFS.Close();
             XmlDocument xmlSanggoMap = new XmlDocument();
 
             //將地圖文件加密后寫入

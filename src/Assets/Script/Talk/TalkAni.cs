@@ -77,7 +77,7 @@ public class TalkAni : MonoBehaviour {
 			{
 				PlayTalkAni();
 			}
-			else
+			else if (tween != null)
 			{
 				tween.Complete();
 			}
