@@ -108,6 +108,20 @@ public class EconomyTests
         Assert.False(left.gameObject.activeSelf);
     }
 
+    // Lives lost and a day unlimited begun before New Year: after it the lives are back and the day is over.
+    [Fact]
+    public void LivesAndADayUnlimitedBegunBeforeNewYearAreCountedAfterIt()
+    {
+        DataManager.ChangeStrengthCount(-3);
+        SceneFixture.LastYear("Strength");
+        SceneFixture.LastYear("UnLimitLife_");
+        Strength lives = Hud<Strength>();
+        Reenable(lives);
+        Assert.Equal("5", lives.strengthText.text);
+        Assert.True(lives.fullText.activeSelf);
+        Assert.False(lives.icon[1].activeSelf);
+    }
+
     // Job 16: a gold pack is asked of the store, and credited only when the store reports it bought.
     [Fact]
     public void AGoldPackIsCreditedOnlyWhenTheStoreReportsItBought()

@@ -238,6 +238,19 @@ public class FarmTests : IDisposable
         Assert.Equal("dog_happy", Playing(dog));
     }
 
+    // A dog fed before New Year is ready to collect after it.
+    [Fact]
+    public void AnAnimalFedBeforeNewYearIsReadyAfterIt()
+    {
+        for (int i = 2; i <= 20; i++) DataManager.SetStageStatus(i, false);
+        DataManager.ChangeGoldCount(1000);
+        FeedController farm = EnterFarm();
+        farm.BuyAnimal(1);
+        farm.BuyFood(1);
+        SceneFixture.LastYear("1Animal1Time_");
+        Assert.Equal(AnimalStatus.Collect, Animals(1).Last().GetAnimalStatus());
+    }
+
     // Job 22: a dish chosen, its missing materials bought, cooked, hurried with gold, given; its order's bonus paid.
     [Fact]
     public void ADishIsCookedHurriedGivenAndItsOrderPaid()
@@ -282,6 +295,16 @@ public class FarmTests : IDisposable
         Assert.False(Scene.Panel<PanelBonusGet>(PanelType.BonusGet).gameObject.activeSelf);
         SceneFixture.Load(SceneType.Cook);
         Assert.IsType<PanelBonusGet>(SceneFixture.OpenPanel);
+    }
+
+    // A dish put on before New Year is done after it.
+    [Fact]
+    public void ADishPutOnBeforeNewYearIsDoneAfterIt()
+    {
+        Cook(0);
+        SceneFixture.LastYear("Cook");
+        SceneFixture.Run(1.1f);
+        Assert.False(CookingAni.isCooking);
     }
 
     // Food opens with its stage or for gold (else the gold shop); cooking needs every material of the dish.

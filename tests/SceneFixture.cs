@@ -105,6 +105,17 @@ public static class SceneFixture
         Load(SceneType.Level);
     }
 
+    // A clock kept in PlayerPrefs (day of year, hour, minute, second) saved as the game saves it, but on Dec 31 of last
+    // year at this time of day: started before New Year, a day or more ago.
+    public static void LastYear(string stamp)
+    {
+        DateTime then = DateTime.Now.AddDays(-DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt(stamp + "Day", then.DayOfYear);
+        PlayerPrefs.SetInt(stamp + "Hour", then.Hour);
+        PlayerPrefs.SetInt(stamp + "Minute", then.Minute);
+        PlayerPrefs.SetInt(stamp + "Second", then.Second);
+    }
+
     public static void Run(float seconds)
     {
         Host.Run(seconds);

@@ -584,7 +584,7 @@ public class DataManager : MonoBehaviour
     {
         if(strengthChangeCount < 0)
         {
-            int sec = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day")) * 24 * 60 * 60 +
+            int sec = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day") + (PlayerPrefs.GetInt("UnLimitLife_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 +
                 (DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 +
                 (DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 +
                 (DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
@@ -722,8 +722,8 @@ public class DataManager : MonoBehaviour
 
     public static int GetAnimalTime(int animalType, int animalIndex)
     {
-        int num = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
-        int result = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
+        int num = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") + (PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
+        int result = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") + (PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
 
         if (isTest == true)
         {
