@@ -387,6 +387,7 @@ public class DataManager : MonoBehaviour
 
     private void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.D))
         {
             PlayerPrefs.DeleteAll();
@@ -396,6 +397,7 @@ public class DataManager : MonoBehaviour
             ChangeGoldCount(999);
             ChangeToolCount(0, 9);
         }
+#endif
     }
 
     public static void DataInitialize()
