@@ -17,6 +17,10 @@ public class Strength : MonoBehaviour {
 		instance = this;
 		DataManager.OnStrengthChange += ShowStrength;
 	}
+	void OnDestroy()
+	{
+		DataManager.OnStrengthChange -= ShowStrength;
+	}
 	void OnEnable()
 	{
 		ShowStrength();
@@ -58,7 +62,6 @@ public class Strength : MonoBehaviour {
 			fullText.gameObject.SetActive(false);
 			if (OnTimer != null)
 			{
-				OnTimer("Next life in " + timerText.text);
 				OnTimer(timerText.text);
 			}
 			yield return new WaitForSeconds(1);
