@@ -249,10 +249,10 @@ public class ExtrasTests : IDisposable
     [Fact]
     public void TheComboAndBlueTipsLeaveAtTheirTapsAndBlueTargetsFollowTheComboSlot()
     {
-        TipManager tips = TipManager.instance;
         DataManager.stage = 4;
         SceneFixture.Load(SceneType.Play);
         SceneFixture.Run(2);
+        TipManager tips = TipManager.instance;
         Assert.True(tips.mask.gameObject.activeSelf);
         TapAside();
         Assert.False(tips.mask.gameObject.activeSelf);
