@@ -390,6 +390,23 @@ public class FarmTests : IDisposable
         Assert.True(Scene.Panel<PanelCooking>(PanelType.Cooking).cookingButton.enabled);
     }
 
+    // Job 23: the orders reopened at once, then with fewer orders, show one slot an order and no more.
+    [Fact]
+    public void OrdersReopenedShowOneSlotAnOrder()
+    {
+        DataManager.SetStageStatus(10, false);
+        DataManager.SetStageStatus(24, false);
+        PanelOrder panel = Scene.Panel<PanelOrder>(PanelType.Order);
+        SceneFixture.Enter(PanelType.Order);
+        PanelManager.instance.ExitPanel();
+        SceneFixture.Run(0.2f);
+        SceneFixture.Enter(PanelType.Order); // before the slots shown last are put back
+        SceneFixture.Exit();
+        DataManager.SetStageStatus(24, true);
+        SceneFixture.Enter(PanelType.Order);
+        Assert.Equal(2, panel.scrollRect.GetComponentsInChildren<CookOrderSlot>().Length);
+    }
+
     // Materials bought in the bag's shop for gold (else the gold shop), shown in the bag.
     [Fact]
     public void MaterialsAreBought()

@@ -213,4 +213,29 @@ public class SceneTests
         SceneFixture.ReloadMap();
         Assert.Null(SceneFixture.OpenPanel);
     }
+
+    // Job 2: displays destroyed with their scene (copies here) are called no more when what they show changes.
+    [Fact]
+    public void DisplaysDestroyedWithTheirSceneAreCalledNoMore()
+    {
+        Gold gold = Object.Instantiate(Scene.level.GetComponentInChildren<Gold>(true));
+        Sliver sliver = Object.Instantiate(Scene.feed.GetComponentInChildren<Sliver>(true));
+        Capacity capacity = Object.Instantiate(Scene.feed.GetComponentInChildren<Capacity>(true));
+        MenuButton menu = Object.Instantiate(Scene.main.GetComponentInChildren<MenuButton>(true));
+        Language title = Object.Instantiate(Scene.main.GetComponentInChildren<Language>(true));
+        SceneFixture.Run(0.1f);
+        Text[] texts = { gold.goldText, sliver.sliverText, capacity.capacityText, menu.countValue, title.GetComponent<Text>() };
+        foreach (Component c in new Component[] { gold, sliver, capacity, menu, title }) Object.Destroy(c.gameObject);
+        SceneFixture.Run(0.1f);
+        foreach (Text text in texts) text.text = "gone";
+
+        DataManager.ChangeGoldCount(5);
+        DataManager.ChangeSliverCount(5);
+        DataManager.SetFarmCapacity(1);
+        SystemPorting.OpenMore();
+        SceneFixture.Enter(PanelType.Language);
+        Scene.Panel<PanelLanguage>(PanelType.Language).Change(1);
+        Scene.Panel<PanelLanguage>(PanelType.Language).Done();
+        Assert.All(texts, t => Assert.Equal("gone", t.text));
+    }
 }

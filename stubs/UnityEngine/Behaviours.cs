@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Component, Behaviour, MonoBehaviour (message methods found by reflection, coroutines,
-// Invoke by name), Coroutine and the yield instructions.
+// Invoke by name, OnDestroy for one that woke), Coroutine and the yield instructions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,6 +47,7 @@ namespace UnityEngine
             if (live) { live = false; Call("OnDisable"); }
         }
         internal override void EnabledChanged() { if (awoken && gameObject.activeInHierarchy) { if (enabled) Wake(); else Sleep(false); } }
+        internal void Destroyed() { if (awoken) Call("OnDestroy"); }
         internal void RunStart() { if (live && !started) { started = true; Call("Start"); } }
         internal void RunUpdate() { if (live && started) Call("Update"); }
         internal override Component CloneFor()

@@ -85,7 +85,7 @@ namespace UnityEngine
         internal void DestroyTree()
         {
             foreach (Transform child in transform.children) child.gameObject.DestroyTree();
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components) { if (c is MonoBehaviour m) m.Destroyed(); c.destroyed = true; }
             destroyed = true;
         }
     }

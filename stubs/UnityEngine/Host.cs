@@ -88,7 +88,7 @@ namespace UnityEngine
             }
             else if (obj is Component c && !(c is Transform))
             {
-                if (c is MonoBehaviour m) m.Sleep(true);
+                if (c is MonoBehaviour m) { m.Sleep(true); m.Destroyed(); }
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
             }

@@ -10,6 +10,10 @@ public class MenuButton : MonoBehaviour {
 		ShowCount ();
 		SystemPorting.onOpenMore += ShowCount;
 	}
+	void OnDestroy()
+	{
+		SystemPorting.onOpenMore -= ShowCount;
+	}
 	void ShowCount()
 	{
 		count.SetActive (PanelPause.moreGameCount > 0);

@@ -13,6 +13,11 @@ public class PanelOrder : PanelBase {
     public override void OnEnter()
     {
         base.OnEnter();
+        if (IsInvoking("DesSlot"))
+        {
+            CancelInvoke("DesSlot");
+            DesSlot();
+        }
         ShowOrder();
         SystemPorting.OpenMid(true);
     }
@@ -51,6 +56,11 @@ public class PanelOrder : PanelBase {
                 scrollRect.GetComponent<RectTransform>().sizeDelta=new Vector2(600,660+(doneCount-4)*150);
                 scrollRect.transform.localPosition=new Vector3(0,-(doneCount-4)*150/2f,0);
            
+        }
+        else
+        {
+                scrollRect.GetComponent<RectTransform>().sizeDelta=new Vector2(600,660);
+                scrollRect.transform.localPosition=Vector3.zero;
         }
        
         slot = new GameObject[doneCount];
@@ -104,6 +114,7 @@ public class PanelOrder : PanelBase {
     }
     void RecyclySlot(GameObject slotTemp)
     {
+        slotTemp.SetActive(false);
         slotStack.Push(slotTemp);
     }
 

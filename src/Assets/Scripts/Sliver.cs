@@ -12,6 +12,11 @@ public class Sliver : MonoBehaviour {
 		instance = this;
 		DataManager.OnSliverChange += ShowSliver;
 	}
+
+	void OnDestroy()
+	{
+		DataManager.OnSliverChange -= ShowSliver;
+	}
 	// Use this for initialization
 	void Start () {
 		ShowSliver ();

@@ -10,6 +10,11 @@ public class Gold : MonoBehaviour
 		DataManager.OnGoldChange += ShowGold;
 	}
 
+	void OnDestroy()
+	{
+		DataManager.OnGoldChange -= ShowGold;
+	}
+
 	void Start()
 	{
 		ShowGold ();

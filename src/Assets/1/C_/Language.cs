@@ -16,6 +16,11 @@ public class Language : MonoBehaviour
 		DataManager.OnChangeLanguage += ShowLanguage;
 	}
 
+	void OnDestroy()
+	{
+		DataManager.OnChangeLanguage -= ShowLanguage;
+	}
+
 	public void ShowLanguage()
 	{
 		if (text == null) {

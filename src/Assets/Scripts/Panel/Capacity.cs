@@ -11,6 +11,11 @@ public class Capacity : MonoBehaviour
         //订阅事件
         DataManager.OnChangeAnimal += ShowCapacity;
     }
+    //退订事件
+    private void OnDestroy()
+    {
+        DataManager.OnChangeAnimal -= ShowCapacity;
+    }
     //Start
     private void Start()
     {

@@ -8,9 +8,11 @@ public class PanelGiftBonus : PanelBase
     public GameObject goldPosPlay; 
     public GameObject goldPos;
     public GameObject goldPrefab;
+    private bool isCollect;
 
     public override void OnEnter()
     {
+        isCollect = false;
         SystemPorting.OpenMid(true);
         base.OnEnter();
     }
@@ -22,6 +24,11 @@ public class PanelGiftBonus : PanelBase
 
     public void Collect()
     {
+        if (isCollect)
+        {
+            return;
+        }
+        isCollect = true;
 
         AudioManager.instance.PlaySound(SoundName.ButtonClick);
 
