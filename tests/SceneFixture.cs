@@ -29,7 +29,7 @@ public static class SceneFixture
         {
             string dir = Path.Combine(Path.GetTempPath(), "scene-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir + "/"); // the big ad's image is saved at path + name
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(dir, "PlayerPrefs.txt"));
             PlayerPrefs.SetInt("IsTalk", 1); // the first visit's talk seen: a test plays it on a copy of the scene's
             Scene.Build();

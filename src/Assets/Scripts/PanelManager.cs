@@ -89,7 +89,6 @@ public class PanelManager : MonoBehaviour {
 		case "ToolShop":
 			return PanelType.ToolShop;
 		case "Gift":
-			AudioManager.instance.PlaySound (SoundName.ButtonClick);
 			          return PanelType.Gift;
 		case "GiftBonus":
 				  return PanelType.GiftBonus;
@@ -114,7 +113,6 @@ public class PanelManager : MonoBehaviour {
 		case "GoldGet":
 			return PanelType.GoldGet;
 		case "SaleOff":
-			AudioManager.instance.PlaySound (SoundName.ButtonClick);
 			return PanelType.SaleOff;
 		case "ToolUseTip":
 			return PanelType.ToolUseTip;
@@ -210,7 +208,7 @@ public class PanelManager : MonoBehaviour {
               	EnterPanel(PanelType.Pause);
 			}
         }
-        if (Input.GetKeyDown(KeyCode.A))
+        if (DataManager.isTest && Input.GetKeyDown(KeyCode.A))
         {
         	EnterPanel(PanelType.BoxBonus);
         }

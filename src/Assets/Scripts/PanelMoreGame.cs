@@ -25,6 +25,7 @@ public class PanelMoreGame : PanelBase {
         WWW text = new WWW(path);
         yield return text;
         pathText = text.text.Trim().Split('*');
+        text.Dispose();
         
          PanelManager.instance.StartCoroutine(LoadTexture());
     }
@@ -84,6 +85,7 @@ public class PanelMoreGame : PanelBase {
 
 
                 }
+                textruePath.Dispose();
 
 
             }
@@ -91,7 +93,7 @@ public class PanelMoreGame : PanelBase {
             {
                 if ( PlayerPrefs.GetInt(pathText[i * 2 + 1]) != 0 && !pathText[i * 2].EndsWith("b.jpg"))
                 {
-                    iconAllSpriteUsed.Add(Sprite.Create(texture[texture.Count - 1], new Rect(0, 0, texture[texture.Count - 1].width, texture[texture.Count - 1].height), Vector2.zero));
+                    iconAllSpriteUsed.Add(downloadPath.Contains(pathText[i * 2 + 1]) ? iconSprite[downloadPath.IndexOf(pathText[i * 2 + 1])] : iconSpriteUsed[downloadPathUsed.IndexOf(pathText[i * 2 + 1])]);
                     downloadAllPathUsed.Add(pathText[i * 2 + 1]);
                 }
 

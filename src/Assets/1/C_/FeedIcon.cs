@@ -57,6 +57,7 @@ public class FeedIcon : MonoBehaviour
 	{
 		icon.SetActive (false);
 		mask.SetActive (false);
+		icon.transform.DOKill ();
 		icon.transform.DOScale (Vector3.one * 0.8f, 0.5f).Play ();
 	}
 }

@@ -17,6 +17,7 @@ public class LevelBox : MonoBehaviour
 				CancelInvoke ("Ani");
 				PanelBoxBonusPanel.bonus = bonus;
 				image.sprite = sprite [0];
+				PanelBoxBonus.Exit -= OpenBox;
 				PanelBoxBonus.Exit += OpenBox;
 				can = true;
 			} else {
@@ -34,5 +35,10 @@ public class LevelBox : MonoBehaviour
 		image.sprite = sprite [1];
 		PlayerPrefs.SetInt ("Box" + index, 1);
 		image.SetNativeSize ();
+	}
+
+	void OnDestroy()
+	{
+		PanelBoxBonus.Exit -= OpenBox;
 	}
 }

@@ -157,8 +157,10 @@ public class SystemPorting {
 
 	public static void SendMesseageToAndroid(int msg)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass(androidPkg);
-		jc.CallStatic("saveParam", new object[]{msg});
+		using (AndroidJavaClass jc = new AndroidJavaClass(androidPkg))
+		{
+			jc.CallStatic("saveParam", new object[]{msg});
+		}
 	}
 	public static void SendStatisticsToAndroid(string msg)
 	{
@@ -168,8 +170,10 @@ public class SystemPorting {
         } 
         try
 		     {
-            AndroidJavaClass jc = new AndroidJavaClass(androidPkg);
-            jc.CallStatic("sendStatistics", new object[]{msg});
+            using (AndroidJavaClass jc = new AndroidJavaClass(androidPkg))
+            {
+                jc.CallStatic("sendStatistics", new object[]{msg});
+            }
         }
         catch{
 		

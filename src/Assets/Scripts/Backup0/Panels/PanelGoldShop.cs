@@ -29,6 +29,11 @@ public class PanelGoldShop : PanelBase
 		SystemNotify.OnBought += ShowGoods;
 	}
 
+	void OnDestroy()
+	{
+		SystemNotify.OnBought -= ShowGoods;
+	}
+
 	public override void OnEnter()
 	{
 		SystemPorting.SendStatisticsToAndroid("coins_store_dialog_open");

@@ -41,6 +41,7 @@ public class PanelDownload : PanelBase
         yield return www;
         
         string[] adSplit = www.text.Split('*');
+        www.Dispose();
         
         
         if (adSplit.Length>2)
@@ -65,7 +66,7 @@ public class PanelDownload : PanelBase
             
             Texture2D texture = new Texture2D(480, 853);
             
-            WWW loadLoaclTextrue = new WWW("file:///" + Application.persistentDataPath +adSplit[count*2-2].Split('=')[1]+".png");
+            WWW loadLoaclTextrue = new WWW("file:///" + Application.persistentDataPath + "/" + adSplit[count*2-2].Split('=')[1]+".png");
             yield return loadLoaclTextrue;
 
             bool isLoadTextrue=true;
@@ -83,7 +84,7 @@ public class PanelDownload : PanelBase
                 {
                     texture = textruePath.texture;
                     
-                    string savePath = Application.persistentDataPath + adSplit[count*2-2].Split('=')[1] +".png";
+                    string savePath = Application.persistentDataPath + "/" + adSplit[count*2-2].Split('=')[1] +".png";
                     byte[] bytes = texture.EncodeToPNG();
                     System.IO.File.WriteAllBytes(savePath, bytes);
                 }
@@ -92,8 +93,10 @@ public class PanelDownload : PanelBase
                     isLoadTextrue=false;
 
                 }
+                textruePath.Dispose();
 
             }
+            loadLoaclTextrue.Dispose();
             
             if (isLoadTextrue)
             {

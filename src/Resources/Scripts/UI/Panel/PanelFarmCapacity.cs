@@ -58,6 +58,7 @@ public class PanelFarmCapacity : PanelBase
                 DataManager.ChangeGoldCount(-int.Parse(priceValue[DataManager.GetFarmLevel()]));
                 DataManager.SetFarmCapacity(1);
                 DataManager.SetFarmLevel(1);
+                ShowStar();
                 ShowCapacity();
                 FeedController.instance.AddAnimalBonus();
             }
