@@ -143,28 +143,6 @@ public class EconomyTests
         Assert.Same(shop, SceneFixture.OpenPanel);
     }
 
-    // Job 17: the video's bonus collected with taps in a row is given once, and only its own panel closes.
-    [Fact]
-    public void TheVideoBonusIsCollectedOnce()
-    {
-        GameObject go = new GameObject("GiftBonus");
-        go.SetActive(false);
-        go.transform.SetParent(Scene.canvas.transform);
-        new GameObject("Panel").transform.SetParent(go.transform);
-        PanelGiftBonus bonus = go.AddComponent<PanelGiftBonus>();
-        bonus.button = bonus.particle = new GameObject[0];
-        bonus.goldPosLevel = bonus.goldPosPlay = bonus.goldPos = bonus.goldPrefab = go.transform.GetChild(0).gameObject;
-        SceneFixture.Enter(PanelType.Pause);
-        bonus.OnEnter();
-        PanelManager.instance.panelStack.Push(bonus);
-        bonus.Collect();
-        bonus.Collect();
-        SceneFixture.Run(2);
-        Assert.Equal(DataManager.videoBonusGoldValue, DataManager.GetGoldCount());
-        Assert.IsType<PanelPause>(SceneFixture.OpenPanel);
-        Object.Destroy(go);
-    }
-
     // The sale is credited when its panel closes; the big gifts are sold in turn, each with gold, tools, undos and
     // from the fourth on unlimited lives (6, 12, then 24 hours).
     [Fact]

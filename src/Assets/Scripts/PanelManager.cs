@@ -208,9 +208,11 @@ public class PanelManager : MonoBehaviour {
               	EnterPanel(PanelType.Pause);
 			}
         }
-        if (DataManager.isTest && Input.GetKeyDown(KeyCode.A))
+#if UNITY_EDITOR
+        if (Input.GetKeyDown(KeyCode.A))
         {
         	EnterPanel(PanelType.BoxBonus);
         }
+#endif
 	}
 }
