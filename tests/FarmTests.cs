@@ -218,7 +218,8 @@ public class FarmTests : IDisposable
         Assert.True(icon.GetComponent<Image>().enabled);
     }
 
-    // The dog's animation follows its state: hungry, eating, walking while producing, happy when ready.
+    // The dog's animation follows its state: hungry, eating, walking while producing, happy when ready; fed before
+    // New Year, it is ready after it.
     [Fact]
     public void AnimalsAnimateByTheirState()
     {
@@ -232,23 +233,12 @@ public class FarmTests : IDisposable
         Assert.Equal("dog_eat", Playing(dog));
         SceneFixture.Run(3);
         Assert.Equal("dog_walk3", Playing(dog));
+        SceneFixture.LastYear("1Animal1Time_");       // fed before New Year: ready after it
+        Assert.Equal(AnimalStatus.Collect, dog.GetAnimalStatus());
         DataManager.SetAnimalTime(1, 1, DataManager.collectInterval);
         SceneFixture.Load(SceneType.Level);
         SceneFixture.Load(SceneType.Feed);
         Assert.Equal("dog_happy", Playing(dog));
-    }
-
-    // A dog fed before New Year is ready to collect after it.
-    [Fact]
-    public void AnAnimalFedBeforeNewYearIsReadyAfterIt()
-    {
-        for (int i = 2; i <= 20; i++) DataManager.SetStageStatus(i, false);
-        DataManager.ChangeGoldCount(1000);
-        FeedController farm = EnterFarm();
-        farm.BuyAnimal(1);
-        farm.BuyFood(1);
-        SceneFixture.LastYear("1Animal1Time_");
-        Assert.Equal(AnimalStatus.Collect, Animals(1).Last().GetAnimalStatus());
     }
 
     // Job 22: a dish chosen, its missing materials bought, cooked, hurried with gold, given; its order's bonus paid.

@@ -586,7 +586,7 @@ public class DataManager : MonoBehaviour
     {
         if(strengthChangeCount < 0)
         {
-            int sec = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day") + (PlayerPrefs.GetInt("UnLimitLife_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 +
+            int sec = PassedDays(PlayerPrefs.GetInt("UnLimitLife_Day")) * 24 * 60 * 60 +
                 (DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 +
                 (DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 +
                 (DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
@@ -722,10 +722,16 @@ public class DataManager : MonoBehaviour
         }
     }
 
+    //從存下的年內第幾天到今天過了幾天 (存下的一天比今天晚: 那天在去年)
+    public static int PassedDays(int savedDay)
+    {
+        return DateTime.Now.DayOfYear - savedDay + (savedDay > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0);
+    }
+
     public static int GetAnimalTime(int animalType, int animalIndex)
     {
-        int num = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") + (PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
-        int result = (DateTime.Now.DayOfYear - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") + (PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
+        int num = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
+        int result = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
 
         if (isTest == true)
         {

@@ -11,7 +11,7 @@ public class ShowUnlimitedTime : MonoBehaviour {
 
 	void ShowTimer()
 	{
-		int allSecond = (System.DateTime.Now.DayOfYear - PlayerPrefs.GetInt ("UnLimitLife_Day") + (PlayerPrefs.GetInt ("UnLimitLife_Day") > System.DateTime.Now.DayOfYear ? new System.DateTime (System.DateTime.Now.Year - 1, 12, 31).DayOfYear : 0))*24*60*60
+		int allSecond = DataManager.PassedDays(PlayerPrefs.GetInt ("UnLimitLife_Day"))*24*60*60
 			+ (System.DateTime.Now.Hour - PlayerPrefs.GetInt ("UnLimitLife_Hour"))*60*60
 				+ (System.DateTime.Now.Minute - PlayerPrefs.GetInt ("UnLimitLife_Minute")) *60
 					+ (System.DateTime.Now.Second - PlayerPrefs.GetInt ("UnLimitLife_Second"));

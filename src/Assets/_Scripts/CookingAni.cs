@@ -34,7 +34,7 @@ public class CookingAni : MonoBehaviour
             openGo.gameObject.SetActive(false);
             closeGo.gameObject.SetActive(true);
             slider.DOKill();
-            timer = PlayerPrefs.GetInt("CookSecondNeed") - ((DateTime.Now.DayOfYear - PlayerPrefs.GetInt("CookDay") + (PlayerPrefs.GetInt("CookDay") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 3600 * 24 + (DateTime.Now.Hour - PlayerPrefs.GetInt("CookHour")) * 3600 + (DateTime.Now.Minute - PlayerPrefs.GetInt("CookMinute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("CookSecond")));
+            timer = PlayerPrefs.GetInt("CookSecondNeed") - (DataManager.PassedDays(PlayerPrefs.GetInt("CookDay")) * 3600 * 24 + (DateTime.Now.Hour - PlayerPrefs.GetInt("CookHour")) * 3600 + (DateTime.Now.Minute - PlayerPrefs.GetInt("CookMinute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("CookSecond")));
             slider.fillAmount = timer * 1.0f / PlayerPrefs.GetInt("CookSecondNeed");
             slider.DOFillAmount(0, timer).SetEase(Ease.Linear).Play();
             tiemrText.text = (timer / 3600).ToString("D2") + ":" + (timer % 3600 / 60).ToString("D2") + ":" + (timer % 3600 % 60).ToString("D2");
@@ -83,7 +83,7 @@ public class CookingAni : MonoBehaviour
 
     void CookingTimer()
     {
-        timer = PlayerPrefs.GetInt("CookSecondNeed") - ((DateTime.Now.DayOfYear - PlayerPrefs.GetInt("CookDay") + (PlayerPrefs.GetInt("CookDay") > DateTime.Now.DayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 3600 * 24 + (DateTime.Now.Hour - PlayerPrefs.GetInt("CookHour")) * 3600 + (DateTime.Now.Minute - PlayerPrefs.GetInt("CookMinute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("CookSecond")));
+        timer = PlayerPrefs.GetInt("CookSecondNeed") - (DataManager.PassedDays(PlayerPrefs.GetInt("CookDay")) * 3600 * 24 + (DateTime.Now.Hour - PlayerPrefs.GetInt("CookHour")) * 3600 + (DateTime.Now.Minute - PlayerPrefs.GetInt("CookMinute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt("CookSecond")));
         if (timer > 0)
             tiemrText.text = (timer / 3600).ToString("D2") + ":" + (timer % 3600 / 60).ToString("D2") + ":" + (timer % 3600 % 60).ToString("D2");
         else

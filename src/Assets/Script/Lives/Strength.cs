@@ -28,13 +28,13 @@ public class Strength : MonoBehaviour {
 	}
 	void ShowStrength()
 	{
-		int passed = (System.DateTime.Now.DayOfYear - PlayerPrefs.GetInt("UnLimitLife_Day") + (PlayerPrefs.GetInt("UnLimitLife_Day") > System.DateTime.Now.DayOfYear ? new System.DateTime(System.DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 + (System.DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 + (System.DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 + (System.DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
+		int passed = DataManager.PassedDays(PlayerPrefs.GetInt("UnLimitLife_Day")) * 24 * 60 * 60 + (System.DateTime.Now.Hour - PlayerPrefs.GetInt("UnLimitLife_Hour")) * 60 * 60 + (System.DateTime.Now.Minute - PlayerPrefs.GetInt("UnLimitLife_Minute")) * 60 + (System.DateTime.Now.Second - PlayerPrefs.GetInt("UnLimitLife_Second"));
 		icon[1].SetActive(passed < 24 * 60 * 60);
 		strengthText.text = DataManager.GetStrengthCount().ToString();
 	}
 	IEnumerator Timer()
 	{
-		int passedSecond = (System.DateTime.Now.DayOfYear - PlayerPrefs.GetInt("StrengthDay") + (PlayerPrefs.GetInt("StrengthDay") > System.DateTime.Now.DayOfYear ? new System.DateTime(System.DateTime.Now.Year - 1, 12, 31).DayOfYear : 0)) * 24 * 60 * 60 + (System.DateTime.Now.Hour - PlayerPrefs.GetInt("StrengthHour")) * 60 * 60 + (System.DateTime.Now.Minute - PlayerPrefs.GetInt("StrengthMinute")) * 60 + (System.DateTime.Now.Second - PlayerPrefs.GetInt("StrengthSecond"));
+		int passedSecond = DataManager.PassedDays(PlayerPrefs.GetInt("StrengthDay")) * 24 * 60 * 60 + (System.DateTime.Now.Hour - PlayerPrefs.GetInt("StrengthHour")) * 60 * 60 + (System.DateTime.Now.Minute - PlayerPrefs.GetInt("StrengthMinute")) * 60 + (System.DateTime.Now.Second - PlayerPrefs.GetInt("StrengthSecond"));
 
         DataManager.ChangeStrengthCount(passedSecond / (DataManager.strengthRecover * 60));
         passedSecond %= DataManager.strengthRecover * 60;
