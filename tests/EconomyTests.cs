@@ -1,4 +1,4 @@
-// Jobs 15-20, 24 and 26 of notes/jobs.md: lives, gold and the shops, gifts and videos, the spin wheel, daily tasks,
+// Lives, gold and the shops, gifts and videos, the spin wheel, daily tasks,
 // the box bonus, rate and skin, the Android bridge and the ad places. The store and the ad service answer unpaid:
 // what they report is called on SystemNotify here, as the Android side would.
 using System.Linq;
@@ -37,7 +37,7 @@ public class EconomyTests
         SceneFixture.Run(0.1f);
     }
 
-    // Job 15: a life comes back every DataManager.strengthRecover minutes up to the maximum, the timer shown.
+    // A life comes back every DataManager.strengthRecover minutes up to the maximum, the timer shown.
     [Fact]
     public void ALifeComesBackEveryQuarterOfAnHourUpToTheMaximum()
     {
@@ -122,7 +122,7 @@ public class EconomyTests
         Assert.False(lives.icon[1].activeSelf);
     }
 
-    // Job 16: a gold pack is asked of the store, and credited only when the store reports it bought.
+    // A gold pack is asked of the store, and credited only when the store reports it bought.
     [Fact]
     public void AGoldPackIsCreditedOnlyWhenTheStoreReportsItBought()
     {
@@ -204,7 +204,7 @@ public class EconomyTests
         Assert.Equal("01:59:59", sale.timer[0].text);
     }
 
-    // Job 17: the gift icons show while a video is ready; a video is asked of the ad service, what it reports
+    // The gift icons show while a video is ready; a video is asked of the ad service, what it reports
     // watched gives gold.
     [Fact]
     public void AVideoReportedWatchedGivesGold()
@@ -231,7 +231,7 @@ public class EconomyTests
         Assert.All(Store.gift, g => Assert.False(g.activeSelf));
     }
 
-    // Job 18: the free spin gives its bonus tool in the level; after it a spin costs gold, and the free one comes
+    // The free spin gives its bonus tool in the level; after it a spin costs gold, and the free one comes
     // back an hour later.
     [Fact]
     public void TheFreeSpinGivesItsToolInTheLevelThenSpinsCostGoldForAnHour()
@@ -275,7 +275,7 @@ public class EconomyTests
         Assert.True(GameManager.instance.eventSystem.activeSelf);
     }
 
-    // Job 19: a done task shows on the map's icon and in the panel, and is paid once.
+    // A done task shows on the map's icon and in the panel, and is paid once.
     [Fact]
     public void ADoneDailyTaskIsPaidOnce()
     {
@@ -298,7 +298,7 @@ public class EconomyTests
         Assert.False(icon.tipPoint.activeSelf);
     }
 
-    // Job 20: back on the map after a level, the chosen box gives its gold (times goldMultiple), tools and animal.
+    // Back on the map after a level, the chosen box gives its gold (times goldMultiple), tools and animal.
     [Fact]
     public void TheChosenBoxGivesItsGoldToolsAndAnimal()
     {
@@ -317,7 +317,7 @@ public class EconomyTests
         Assert.False(Scene.Panel<PanelBoxBonusPanel>(PanelType.BoxBonusPanel).gameObject.activeSelf);
     }
 
-    // Job 24: five stars ask the store for a rating and are remembered, fewer are not; the skin panel opens and closes.
+    // Five stars ask the store for a rating and are remembered, fewer are not; the skin panel opens and closes.
     [Fact]
     public void FiveStarsAskTheStoreForARatingAndAreRemembered()
     {
@@ -339,7 +339,7 @@ public class EconomyTests
         Assert.False(skin.gameObject.activeSelf);
     }
 
-    // Job 26: each message as the Android side receives it; no ads once bought off.
+    // Each message as the Android side receives it; no ads once bought off.
     [Fact]
     public void EachMessageReachesTheAndroidSide()
     {

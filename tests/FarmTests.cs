@@ -1,4 +1,4 @@
-// Jobs 21-23 of notes/jobs.md: the farm, the kitchen, orders and materials.
+// The farm, the kitchen, orders and materials.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -72,7 +72,7 @@ public class FarmTests : IDisposable
         return Scene.cook.GetComponentInChildren<CookingAni>(true);
     }
 
-    // Job 21: an animal bought, collected as silver, fed with silver, producing, sold.
+    // An animal bought, collected as silver, fed with silver, producing, sold.
     [Fact]
     public void AnAnimalIsBoughtCollectedFedAndSold()
     {
@@ -241,7 +241,7 @@ public class FarmTests : IDisposable
         Assert.Equal("dog_happy", Playing(dog));
     }
 
-    // Job 22: a dish chosen, its missing materials bought, cooked, hurried with gold, given; its order's bonus paid.
+    // A dish chosen, its missing materials bought, cooked, hurried with gold, given; its order's bonus paid.
     [Fact]
     public void ADishIsCookedHurriedGivenAndItsOrderPaid()
     {
@@ -373,7 +373,7 @@ public class FarmTests : IDisposable
         UnityEngine.Object.Destroy(talk.gameObject);
     }
 
-    // Job 23: orders to do, then done; the ready one marked, not one short of a material; its slot leads to cooking it.
+    // Orders to do, then done; the ready one marked, not one short of a material; its slot leads to cooking it.
     [Fact]
     public void OrdersAreListedAndTheReadyOneCooked()
     {
@@ -403,7 +403,7 @@ public class FarmTests : IDisposable
         Assert.True(Scene.Panel<PanelCooking>(PanelType.Cooking).cookingButton.enabled);
     }
 
-    // Job 23: the orders reopened at once, then with fewer orders, show one slot an order and no more.
+    // The orders reopened at once, then with fewer orders, show one slot an order and no more.
     [Fact]
     public void OrdersReopenedShowOneSlotAnOrder()
     {

@@ -1,4 +1,4 @@
-// Jobs 7 and 8 of notes/jobs.md (tools in play, undo and the save area) and what the HUD shows after picks.
+// Tools in play, undo and the save area, and what the HUD shows after picks.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -40,7 +40,7 @@ public class HudTests
         return Scene.canvas.transform.Find("toolUnLockPrefab(Clone)").GetComponent<Image>().sprite;
     }
 
-    // Job 7: each tool spent and doing its work; with none left the small shop sells it, the big one too.
+    // Each tool spent and doing its work; with none left the small shop sells it, the big one too.
     [Fact]
     public void AToolTappedIsSpentAndDoesItsWorkElseTheShopSellsIt()
     {
@@ -95,7 +95,7 @@ public class HudTests
         Assert.Equal("1", tools.countText[1].text);
     }
 
-    // Job 7: a locked tool does nothing; tools 0-2 unlock at their stages through the unlock panel, shown on the tool.
+    // A locked tool does nothing; tools 0-2 unlock at their stages through the unlock panel, shown on the tool.
     [Fact]
     public void ToolsUnlockAtStages6And12And14()
     {
@@ -115,7 +115,7 @@ public class HudTests
         }
     }
 
-    // Job 8: a pick undone with the undo count, then for gold, else the gold shop opens.
+    // A pick undone with the undo count, then for gold, else the gold shop opens.
     [Fact]
     public void APickIsUndoneForTheCountThenGoldElseTheGoldShop()
     {
@@ -146,7 +146,7 @@ public class HudTests
         Assert.Equal(DataManager.unDoPrice.ToString(), unDo.priceText.text);
     }
 
-    // Job 8: the current card kept in the save slot, then swapped with the next one.
+    // The current card kept in the save slot, then swapped with the next one.
     [Fact]
     public void ACardIsSavedAndSwappedBack()
     {

@@ -1,5 +1,5 @@
-// Issue 3: a level dealt from its file and played by taps (job 6 of notes/jobs.md), and the rules of play it rests on
-// (notes/play.md). Cards are named by their slot in the shipped level files (layer, row, column).
+// A level dealt from its file and played by taps, and the rules of play it rests on.
+// Cards are named by their slot in the shipped level files (layer, row, column).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -57,7 +57,7 @@ public class PlayTests
         SceneFixture.Run(0.5f);
     }
 
-    // Job 6: level 1 from its file, played by taps (a table card that goes, else the deck, drawn as jokers so that the
+    // Level 1 from its file, played by taps (a table card that goes, else the deck, drawn as jokers so that the
     // play is the same each time) to the Pass panel; the score is 10 x the combo a pick (50 more every fifth) and 50 a
     // card left in the deck; the stars as the score reaches a third, two thirds, all of the target; both saved.
     [Fact]

@@ -1,4 +1,4 @@
-// Jobs 2-4 of notes/jobs.md: scenes, panels, the level map.
+// Scenes, panels, the level map.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +15,7 @@ public class SceneTests
         return Scene.map.GetComponentsInChildren<LevelButton>(true).First(b => b.numImage.text == level.ToString());
     }
 
-    // Job 2: the scenes' buttons switch roots and canvases and close the panels; the rate panel after the first
+    // The scenes' buttons switch roots and canvases and close the panels; the rate panel after the first
     // return from the farm only.
     [Fact]
     public void ScenesSwitchRootsCanvasesAndPanels()
@@ -72,7 +72,7 @@ public class SceneTests
         Assert.Equal(0, GameManager.instance.currentScore);
     }
 
-    // Job 3: panels entered by type and by name stack up, the one below paused and resumed.
+    // Panels entered by type and by name stack up, the one below paused and resumed.
     [Fact]
     public void PanelsStackPausedAndResumed()
     {
@@ -124,7 +124,7 @@ public class SceneTests
         Assert.True(GameManager.instance.canTouch);
     }
 
-    // Job 4: the map's buttons show open, locked, hard and stars; a tap opens the level or hard-level panel.
+    // The map's buttons show open, locked, hard and stars; a tap opens the level or hard-level panel.
     [Fact]
     public void MapButtonsShowTheirStatusAndOpenTheirPanel()
     {
@@ -214,7 +214,7 @@ public class SceneTests
         Assert.Null(SceneFixture.OpenPanel);
     }
 
-    // Job 2: displays destroyed with their scene (copies here) are called no more when what they show changes.
+    // Displays destroyed with their scene (copies here) are called no more when what they show changes.
     [Fact]
     public void DisplaysDestroyedWithTheirSceneAreCalledNoMore()
     {

@@ -1,4 +1,4 @@
-// Jobs 1, 5 and 9-14 of notes/jobs.md: save data, the level panel, pass, out of moves, fail/retry/quit, pause,
+// Save data, the level panel, pass, out of moves, fail/retry/quit, pause,
 // language, help.
 using System;
 using System.Linq;
@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelJobsTests
+public class LevelTests
 {
-    public LevelJobsTests() { SceneFixture.Reset(); }
+    public LevelTests() { SceneFixture.Reset(); }
 
     static GameManager Game { get { return GameManager.instance; } }
     static PanelLevel LevelPanel { get { return Scene.Panel<PanelLevel>(PanelType.Level); } }
@@ -75,7 +75,7 @@ public class LevelJobsTests
         SceneFixture.Run(1);
     }
 
-    // Job 1: a first run's save data, prices times goldMultiple (once a process), recipes and orders, the spin clock.
+    // A first run's save data, prices times goldMultiple (once a process), recipes and orders, the spin clock.
     [Fact]
     public void AFirstRunHasItsDefaultsAndPricesTimesGoldMultiple()
     {
@@ -109,7 +109,7 @@ public class LevelJobsTests
         Assert.Equal(new[] { 10, 0, 0 }, new[] { DataManager.GetGoldCount(), PlayerPrefs.GetInt("ThougthNewLevel"), PlayerPrefs.GetInt("DailyTaskBonus0") });
     }
 
-    // Job 5: a tap on level 1 opens its panel with its stars and the level file's target score; Play deals that level.
+    // A tap on level 1 opens its panel with its stars and the level file's target score; Play deals that level.
     [Fact]
     public void TheLevelPanelShowsTheLevelAndPlayDealsIt()
     {
@@ -185,7 +185,7 @@ public class LevelJobsTests
         Assert.Equal(1, DataManager.GetToolCount(4));
     }
 
-    // Job 9: a level won: its score shown, the new level counted for the daily task; before stage 3 Next deals the
+    // A level won: its score shown, the new level counted for the daily task; before stage 3 Next deals the
     // next level in place.
     [Fact]
     public void APassCountsTheNewLevelAndNextDealsTheNextLevelInPlace()
@@ -247,7 +247,7 @@ public class LevelJobsTests
         Assert.False(DataManager.GetStageStatus(22));
     }
 
-    // Job 10: out of moves, five more cards are sold for 9 x goldMultiple gold (the gold shop without it), dearer the
+    // Out of moves, five more cards are sold for 9 x goldMultiple gold (the gold shop without it), dearer the
     // next time; closing the offer fails the level.
     [Fact]
     public void OutOfMovesSellsFiveCardsAndClosingTheOfferFails()
@@ -344,7 +344,7 @@ public class LevelJobsTests
         Assert.False(offer.foodImage[1].gameObject.activeSelf);
     }
 
-    // Job 11: a level quit from the pause panel fails: a life spent; Retry opens its panel on the map again.
+    // A level quit from the pause panel fails: a life spent; Retry opens its panel on the map again.
     [Fact]
     public void QuittingALevelFailsItAndRetryOpensItsPanel()
     {
@@ -380,7 +380,7 @@ public class LevelJobsTests
         }
     }
 
-    // Job 12: the pause panel's switches are saved and heard; its buttons open help and language, ask the Android side
+    // The pause panel's switches are saved and heard; its buttons open help and language, ask the Android side
     // for its exit dialog and more games.
     [Fact]
     public void PauseSwitchesAreSavedAndItsButtonsWork()
@@ -410,7 +410,7 @@ public class LevelJobsTests
         Assert.IsType<PanelLanguage>(SceneFixture.OpenPanel);
     }
 
-    // Job 13: a language chosen is saved and every text and position redrawn; OK without a new choice keeps the one
+    // A language chosen is saved and every text and position redrawn; OK without a new choice keeps the one
     // saved before.
     [Fact]
     public void ALanguageChosenIsSavedAndEveryTextRedrawn()
@@ -440,7 +440,7 @@ public class LevelJobsTests
         Assert.Equal("Nivel 1", LevelPanel.levelText.text);
     }
 
-    // Job 14: the help pages turn both ways and stop at their ends.
+    // The help pages turn both ways and stop at their ends.
     [Fact]
     public void HelpPagesTurnAndStopAtTheirEnds()
     {
