@@ -184,13 +184,13 @@ public class DataManager : MonoBehaviour
         {
             FeedController.animalProducing[n] *= goldMultiple;
         }
-        for (int num = 0; num < FeedController.animalPriceValue.Length; num++)
+        for (int i = 0; i < FeedController.animalPriceValue.Length; i++)
         {
-            FeedController.animalPriceValue[num] *= goldMultiple;
+            FeedController.animalPriceValue[i] *= goldMultiple;
         }
-        for (int num2 = 0; num2 < FeedController.foodPriceValue.Length; num2++)
+        for (int i = 0; i < FeedController.foodPriceValue.Length; i++)
         {
-            FeedController.foodPriceValue[num2] *= goldMultiple;
+            FeedController.foodPriceValue[i] *= goldMultiple;
         }
         spinPrice *= goldMultiple;
         unDoPrice *= goldMultiple;
@@ -700,12 +700,12 @@ public class DataManager : MonoBehaviour
 
     public static int GetAnimalAllCount()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < 8; i++)
         {
-            num += GetAniCount(i);
+            count += GetAniCount(i);
         }
-        return num;
+        return count;
     }
 
     public static int GetAniCount(int animalType)
@@ -730,14 +730,14 @@ public class DataManager : MonoBehaviour
 
     public static int GetAnimalTime(int animalType, int animalIndex)
     {
-        int num = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
-        int result = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
+        int minutes = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute"));
+        int seconds = PassedDays(PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Day")) * 24 * 60 * 60 + (DateTime.Now.Hour - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Hour")) * 60 * 60 + (DateTime.Now.Minute - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Minute")) * 60 + (DateTime.Now.Second - PlayerPrefs.GetInt(animalType + "Animal" + animalIndex + "Time_Second"));
 
         if (isTest == true)
         {
-            return result;
+            return seconds;
         }
-        return num;
+        return minutes;
 
 
     }

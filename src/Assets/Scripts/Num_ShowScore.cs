@@ -21,7 +21,7 @@ public class Num_ShowScore : MonoBehaviour
         }
         for (int i = 0; i < len; i++)
         {
-            image[i].transform.localPosition = new Vector3((i - (float)len / 2f + 0.5f) * width, 0, 0);
+            image[i].transform.localPosition = new Vector3((i - len / 2f + 0.5f) * width, 0, 0);
         }
         if (showLight)
         {
