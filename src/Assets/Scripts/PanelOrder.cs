@@ -48,13 +48,13 @@ public class PanelOrder : PanelBase {
         cookTypeList.AddRange(undownList);
         int undownCount=cookTypeList.Count;
         cookTypeList.AddRange(doneList);
-        int doneCount=cookTypeList.Count;
+        int totalCount=cookTypeList.Count;
 
 
-        if(doneCount>4)
+        if(totalCount>4)
         {
-                scrollRect.GetComponent<RectTransform>().sizeDelta=new Vector2(600,660+(doneCount-4)*150);
-                scrollRect.transform.localPosition=new Vector3(0,-(doneCount-4)*150/2f,0);
+                scrollRect.GetComponent<RectTransform>().sizeDelta=new Vector2(600,660+(totalCount-4)*150);
+                scrollRect.transform.localPosition=new Vector3(0,-(totalCount-4)*150/2f,0);
            
         }
         else
@@ -63,7 +63,7 @@ public class PanelOrder : PanelBase {
                 scrollRect.transform.localPosition=Vector3.zero;
         }
        
-        slot = new GameObject[doneCount];
+        slot = new GameObject[totalCount];
         for (int i = 0; i < slot.Length; i++)
         {
             slot[i] = GetSlot();

@@ -38,20 +38,20 @@ public class PanelDailyTask : PanelBase
 
         for (int i = 0; i < sliderImage.Length; i++)
         {
-            sliderImage[i].fillAmount = (float)nowValue[i] / (float)completeValue[i];
+            sliderImage[i].fillAmount = (float)nowValue[i] / completeValue[i];
         }
 
         List<GameObject> chooseSlot = new List<GameObject>();
         for (int i = 0; i < collectButton.Length; i++)
         {
-            Color go = collectButton[i].GetComponentInChildren<Outline>().effectColor;
+            Color outlineColor = collectButton[i].GetComponentInChildren<Outline>().effectColor;
             if (nowValue[i] >= completeValue[i])
             {
                 if (PlayerPrefs.GetInt("DailyTaskBonus" + i) == 0)
                 {
                     collectButton[i].enabled = true;
                     collectButton[i].GetComponent<Image>().sprite = buttonSprite[1];
-                    collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(go.r, go.g, go.b, 0.5f);
+                    collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(outlineColor.r, outlineColor.g, outlineColor.b, 0.5f);
                     chooseSlot.Add(slot[i]);
                     slot[i].SetActive(true);
                 }
@@ -59,7 +59,7 @@ public class PanelDailyTask : PanelBase
                 {
                     collectButton[i].enabled = false;
                     collectButton[i].GetComponent<Image>().sprite = buttonSprite[0];
-                    collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(go.r, go.g, go.b, 0f);
+                    collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(outlineColor.r, outlineColor.g, outlineColor.b, 0f);
                     slot[i].SetActive(false);
                 }
             }
@@ -67,7 +67,7 @@ public class PanelDailyTask : PanelBase
             {
                 collectButton[i].enabled = false;
                 collectButton[i].GetComponent<Image>().sprite = buttonSprite[0];
-                collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(go.r, go.g, go.b, 0f);
+                collectButton[i].GetComponentInChildren<Outline>().effectColor = new Color(outlineColor.r, outlineColor.g, outlineColor.b, 0f);
                 chooseSlot.Add(slot[i]);
                 slot[i].SetActive(true);
             }
