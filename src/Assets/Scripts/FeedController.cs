@@ -154,7 +154,7 @@ public class FeedController : MonoBehaviour
 				AddAnimal (animalType, DataManager.GetAniCount (animalType));
 				if (animalType == 0 && DataManager.GetAniCount (animalType) == 1) {
 					DataManager.SetAnimalHungry (0, 1, false);
-					DataManager.SetAnimalTime (0, 1, 150);
+					DataManager.SetAnimalTime (0, 1, DataManager.collectInterval);
 				}
 				DataManager.ResetAnimalTime (animalType, DataManager.GetAnimalTime (animalType , DataManager.GetAniCount (animalType)));
 			} else {

@@ -381,7 +381,7 @@ public class PanelContinue : PanelBase
                 foodImage[i].gameObject.SetActive(true);
                 foodImage[i].sprite = foodSprite[GameManager.instance.materialCollect[i]];
                 foodImage[i].SetNativeSize();
-                foodImage[i].transform.localPosition = new Vector3((i - ((float)GameManager.instance.materialCollect.Count / 2f) + 0.5f) * 100f + 100f, -60f, 0f);
+                foodImage[i].transform.localPosition = new Vector3((i - (GameManager.instance.materialCollect.Count / 2f) + 0.5f) * 100f + 100f, -60f, 0f);
             }
             else
             {
