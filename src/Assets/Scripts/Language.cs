@@ -7,7 +7,7 @@ public class Language : MonoBehaviour
 	public Font[] textFont;
 	public string[] textValue;
 
-	internal string s;
+	internal string suffix;
 
 	void Start()
 	{
@@ -159,7 +159,7 @@ public class Language : MonoBehaviour
 			break;
 		}
 
-		text.text = text.text + s;
+		text.text = text.text + suffix;
 	}
 
 }

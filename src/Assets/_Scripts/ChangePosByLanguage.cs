@@ -13,7 +13,6 @@ public class ChangePosByLanguage : MonoBehaviour {
         ChangePos();
     }
 
-    static Dictionary<string, int> ex;
     private void ChangePos()
     {
         switch (PlayerPrefs.GetString("Language"))

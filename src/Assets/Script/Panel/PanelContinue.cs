@@ -36,8 +36,6 @@ public class PanelContinue : PanelBase
 
     public Text timeText;
 
-    private static Dictionary<string, int> gm;
-
 
 
     public override void OnEnter()

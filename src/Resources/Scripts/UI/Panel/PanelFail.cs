@@ -21,8 +21,6 @@ public class PanelFail : PanelBase
 	public Sprite[] markSprite;
 	public Sprite[] cardSprite;
 
-	private static Dictionary<string,int> gn;
-
 	public override void GetData ()
 	{
 		base.GetData ();
